@@ -241,6 +241,7 @@ public class GameManager : MonoBehaviour {
 	public void setCustomers() {
 		// maxCustomers holds ascending day thresholds. The last one reached wins, so reaching
 		// index i allows i + 2 customers.
+		currentMaxCustomers = 1;
 		for(int i = 0; i < maxCustomers.Length; i++) {
 			if(currentDay >= maxCustomers[i]) {
 				currentMaxCustomers = i + 2;

@@ -26,6 +26,7 @@ public class GameUI : GameStage
     private bool _launchFromStart = true;
     private bool _running = false;
     private bool _resumeAfterRetryAds = false;
+    private int _gainBanked = 0;
 
     private int _fastServedOrder = 0;
     /// <summary>
@@ -298,6 +299,7 @@ public class GameUI : GameStage
         
         trainingMode = (GameManager.currentDay == 0);
         GameManager.adsViewedToReplay = 0;
+        _gainBanked = 0;
 
         TutoManager.Instance.reinit();
         GameManager.Instance.initDay();
@@ -316,6 +318,7 @@ public class GameUI : GameStage
         // Untimed days register no timer-end handler, so onTimerEnds never ends them.
         if (GameManager.Instance.gameTimed)
         {
+            GameTimer.Instance.onTimerEnds -= onTimerEnds;
             GameTimer.Instance.onTimerEnds += new GameTimer.onTimerEndsDelegate(onTimerEnds);
             GameTimer.Instance.setTimer(GameManager.Instance.getGameTime());
         }
@@ -433,7 +436,8 @@ public class GameUI : GameStage
         // Earnings are banked whether the day is won or lost, but never on the tutorial day 0.
         if (GameManager.currentDay > 0)
         {
-            PrefManager.Instance.totalMoney += GameManager.gameGain;
+            PrefManager.Instance.totalMoney += GameManager.gameGain - _gainBanked;
+            _gainBanked = GameManager.gameGain;
         }
     }
     private void quitGame()
@@ -458,7 +462,7 @@ public class GameUI : GameStage
 
         // set number of stars won at the game
         int starsWon = MoneyCounter.Instance.getStars();
-        PrefManager.Instance.daysMaxStars[GameManager.currentDay] = starsWon == 0 ? 1 : starsWon;
+        PrefManager.Instance.setDayStars(GameManager.currentDay, starsWon == 0 ? 1 : starsWon);
         
         this.visible = false;
         GoodJobUI.Instance.show(false);

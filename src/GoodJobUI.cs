@@ -393,9 +393,9 @@ public class GoodJobUI : GameStage
 		totalTween.from = GameManager.gameGain;
 		totalTween.to = GameManager.gameGain * 2;
 
-		// Score mode: the diff counter follows gain minus goal, e.g. gain 50, goal 40 runs from 10
+		// Money mode: the diff counter follows gain minus goal, e.g. gain 50, goal 40 runs from 10
 		// to 60.
-		if( GameManager.Instance.gameType == GameManager.GameType.Score ) {
+		if( GameManager.Instance.gameType == GameManager.GameType.Money ) {
 			diffTween.from = GameManager.gameGain - GameManager.goal;
 			diffTween.to = GameManager.gameGain*2 - GameManager.goal;
 		}
@@ -530,8 +530,8 @@ public class GoodJobUI : GameStage
 		tipsCounter.text = Mathf.RoundToInt(tipsTween.value).ToString();
 		moneyCounter.text = Mathf.RoundToInt(totalTween.value).ToString();
 
-		if( GameManager.Instance.gameType == GameManager.GameType.Score ) {
-			// In Score mode the result counter shows the total gain.
+		if( GameManager.Instance.gameType == GameManager.GameType.Money ) {
+			// In Money mode the result counter shows the total gain.
 			resultCounter.text = moneyCounter.text;
 			scoreCounter.text = Mathf.RoundToInt(diffTween.value).ToString();
 		}

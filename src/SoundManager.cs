@@ -168,8 +168,9 @@ public class SoundManager : MonoBehaviour {
     }
     
     public void PlaySound(RefAudioClip refaudio, System.Action onFinish, float delay = 0) {
-        // When sound is off this returns before playing, so onFinish never runs.
+        // When sound is off nothing plays, but onFinish still runs.
         if (!PrefManager.soundEnabled || !soundEnabled) {
+            onFinish();
             return;
         }
         
