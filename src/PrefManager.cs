@@ -43,6 +43,10 @@ public class PrefManager : MonoBehaviour {
 			_instance = this;
 
 			DontDestroyOnLoad(this);
+
+			if(clearDatasOnStart) {
+				clearDatas();
+			}
 		} else {
 			if(_instance != this) {
 				DestroyImmediate(this.gameObject);
@@ -50,6 +54,26 @@ public class PrefManager : MonoBehaviour {
 			}
 		}
 
+	}
+
+	/// <summary>
+	/// Puts the saved progress back to its defaults: money, days, stars, item levels, counters and
+	/// the shop tutorial. Settings are kept.
+	/// </summary>
+	public void clearDatas() {
+		foreach(PlayerPreference p in new PlayerPreference[] { currentMoney, topDayPlayed, cupcakesBaked, cupcakeTrashed, myFirstCupcake, superStars }) {
+			p.val = p.defaultValue;
+		}
+		shopTutoPassed.val = shopTutoPassed.defaultValue;
+
+		for(int i = 0; i < Item.TOTAL_ITEMS; i++) {
+			itemsLevel[i] = itemsLevel.defaultValue;
+			// The in-memory levels go back to a first start's too, or the shop would keep the old ones.
+			ItemsManager.itemsLevel[i] = ItemsManager.unlockedItems.Contains((Item.Type)i) ? 0 : -1;
+		}
+		for(int i = 0; i <= GameManager.Instance.dayMax; i++) {
+			daysMaxStars[i] = daysMaxStars.defaultValue;
+		}
 	}
 
 	//getters, setters

@@ -22,4 +22,12 @@ public class ResetPopup : PopupPanel {
         position.delay = 0f;
         position.playBackward();
     }
+
+    /// <summary>
+    /// Closing the popup hands input back to LevelSelectorTest.
+    /// </summary>
+    protected override void onHideFinish() {
+        base.onHideFinish();
+        LevelSelectorTest.Instance.activate();
+    }
 }

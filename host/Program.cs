@@ -1,0 +1,16 @@
+using System;
+
+// The console host: reads commands, one a line, until the input ends or the game quits.
+public static class Program
+{
+	public static void Main()
+	{
+		HostSession session = new HostSession();
+		string line;
+		while (!session.ended && (line = Console.ReadLine()) != null)
+		{
+			string output = session.Run(line);
+			if (output != "") Console.WriteLine(output);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+using static HostFixture;
+
+// The day 0 tutorial's trash hint (issue 5): the trash stays shut until a wrong serve from crafting
+// opens it and points the arrow there; trashing points the arrow back at the order.
+public class TutoTests
+{
+	[Fact]
+	public void WrongServeOpensTheTrash_TrashingPointsBack()
+	{
+		HostSession s = Start();
+		s.Play("wait 3;tap Play;wait 8;drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag ShelfFrosting01 Crafting;"
+			+ "drag CraftingCake Order#0;wait 10;drag ShelfBase02 Crafting;drag CraftingCake Trash");
+		Assert.Equal(1, CraftingCake.Instance.length);
+		Transform arrow = TutoManager.Instance.arrow.transform;
+		s.Play("drag CraftingCake Order#1");
+		Assert.Equal(HostSession.Find("Trash").transform.position, arrow.position);
+		s.Play("drag CraftingCake Trash");
+		Assert.True(CraftingCake.Instance.isEmpty());
+		Assert.Equal(HostSession.Find("Order#1").transform.position, arrow.position);
+	}
+}

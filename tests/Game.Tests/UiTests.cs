@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The tween rules the callback chains rest on, the level selector and its reset, the new-item screen (issue 4).
+public class UiTests {
+
+	static void Run(int frames) { for(int i = 0; i < frames; i++) EngineLoop.Frame(1 / 30f); }
+
+	static void Fresh() {
+		EngineLoop.Reset();
+		Environment.SetEnvironmentVariable("PLAYER_PREFS_FILE", Path.GetTempFileName());
+	}
+
+	static TweenFloat Tween(Action onFinish) {
+		TweenFloat t = new GameObject("t").AddComponent<TweenFloat>();
+		t.duration = 0.1f;
+		t.onFinish += () => onFinish();
+		return t;
+	}
+
+	static bool Shown(string name) { return HostSession.Find(name) != null; }
+
+	[Fact]
+	public void RunRaisesOnFinishOnceEachWayAndSetToRaisesNothing() {
+		Fresh();
+		int finishes = 0, finishedId = -1;
+		TweenFloat t = Tween(() => finishes++);
+		t.id = 4;
+		t.onFinishId += id => finishedId = id;
+		t.playForward();
+		Run(10);
+		Assert.Equal(1, finishes);
+		Assert.Equal(4, finishedId);
+		Assert.Equal(1f, t.value);
+		Assert.False(t.isRunning());
+
+		// A replay from the end it goes to is a full run.
+		t.playForward();
+		Run(1);
+		Assert.True(t.value < 0.5f);
+		Run(10);
+		Assert.Equal(2, finishes);
+
+		t.setToStart();
+		t.setToEnd();
+		Run(3);
+		Assert.Equal(2, finishes);
+		t.playBackward();
+		Run(1);
+		Assert.InRange(t.value, 0.5f, 0.9f);
+		Run(10);
+		Assert.Equal(3, finishes);
+		Assert.Equal(0f, t.value);
+	}
+
+	[Fact]
+	public void DelayPauseResumeAndStop() {
+		Fresh();
+		int finishes = 0;
+		TweenFloat t = Tween(() => finishes++);
+		t.resume(); // an idle tween stays idle
+		Run(1);
+		Assert.False(t.isRunning());
+
+		t.delay = 0.2f;
+		t.playForward();
+		Run(5);
+		Assert.Equal(0f, t.value);
+		t.pause();
+		Run(20);
+		Assert.True(t.isRunning());
+		Assert.Equal(0f, t.value);
+		t.resume();
+		Run(10);
+		Assert.Equal(1f, t.value);
+		Assert.Equal(1, finishes);
+
+		t.delay = 0;
+		t.playBackward();
+		Run(1);
+		t.stop();
+		float stopped = t.value;
+		Run(10);
+		Assert.Equal(stopped, t.value);
+		Assert.Equal(1, finishes);
+	}
+
+	[Fact]
+	public void SelectorStopsAtTheLastDayAndPlaysTheChosenOne() {
+		HostSession host = HostFixture.Start("topDayPlayed=9\n");
+		GameManager.Instance.dayMax = 4;
+		host.Play("wait 3;tap Play;wait 2.5");
+		Assert.True(Shown("Day#3"));
+		Assert.False(Shown("Day#4"));
+		host.Play("tap Day#1");
+		Assert.Equal(1, GameManager.currentDay);
+	}
+
+	[Fact]
+	public void ResetPutsAllProgressBack() {
+		HostSession host = HostFixture.Start("topDayPlayed=3\ncurrentMoney=500\ndaysMaxStars.1=2\nitemsLevel.9=2\nshopTutoPassed=1\ncupcakesBaked=7\n");
+		ItemsManager.itemsLevel[(int)Item.Type.Cream01] = 2;
+		host.Play("wait 3;tap Play;wait 2.5");
+		host.Play("tap ResetGame;wait 1;tap ResetYes;wait 1");
+		PrefManager pm = PrefManager.Instance;
+		Assert.Equal(new[] { 0, 0, 0, -1, 0 }, new[] { pm.totalMoney, pm.maxPlayedDay, pm.getDayStars(1), pm.getItemLevel(Item.Type.Cream01), pm.cupcakesBaked.val });
+		Assert.False(pm.shopTutoPassed.val);
+		// The shop reads the in-memory levels too.
+		Assert.Equal(-1, ItemsManager.itemsLevel[(int)Item.Type.Cream01]);
+		Assert.Equal(0, ItemsManager.itemsLevel[(int)Item.Type.Base02]);
+	}
+
+	[Fact]
+	public void ClearDatasOnStartResetsInAwake() {
+		Fresh();
+		new PlayerPreference { key = "topDayPlayed" }.val = 5;
+		new GameObject("gm").AddComponent<GameManager>();
+		GameObject go = new GameObject("pm");
+		go.SetActive(false);
+		PrefManager pm = go.AddComponent<PrefManager>();
+		pm.clearDatasOnStart = true;
+		foreach(var f in typeof(PrefManager).GetFields().Where(f => typeof(PlayerPreferenceRoot).IsAssignableFrom(f.FieldType))) {
+			PlayerPreferenceRoot p = (PlayerPreferenceRoot)Activator.CreateInstance(f.FieldType);
+			p.key = f.Name;
+			f.SetValue(pm, p);
+		}
+		go.SetActive(true);
+		Assert.Equal(0, pm.maxPlayedDay);
+	}
+
+	[Fact]
+	public void NewItemScreenSavesAnUnownedItemAtLevelZeroAndKeepsAnOwnedOne() {
+		HostSession host = HostFixture.Start("itemsLevel.12=3\n");
+		GameManager.currentDay = 1;
+		EngineLoop.LoadScene("Game");
+		host.Frames(1);
+		PrefManager pm = PrefManager.Instance;
+		foreach(int day in new[] { 2, 5 }) {
+			GameManager.currentDay = day;
+			NewItemUI.Instance.show(false);
+		}
+		Assert.Equal(0, pm.getItemLevel(Item.Type.Cream01));
+		Assert.Equal(3, pm.getItemLevel(Item.Type.Flakes01));
+	}
+}
