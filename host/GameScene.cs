@@ -16,7 +16,7 @@ public static class GameScene
 		Transform root = B.Ui("Canvas").transform;
 		GameUI game = B.Add<GameUI>("GameUI", root);
 		game.titleBar = false;
-		game.buttons = new[] { B.Button("Pause", MenuButton2D.Types.Pause, game, game.transform, "btn_pause") };
+		game.buttons = new[] { At(B.Button("Pause", MenuButton2D.Types.Pause, game, game.transform, "btn_pause").gameObject, 350, 210).GetComponent<MenuButton2D>() };
 		Hud(game.transform);
 		game.dayMessage = DayMsg(root);
 		Pause(root);
@@ -91,45 +91,63 @@ public static class GameScene
 		return t;
 	}
 
-	static MenuButton2D Btn(string name, MenuButton2D.Types type, GameStage owner, Transform parent, string res, float x = 0, float y = 0)
+	static MenuButton2D Btn(string name, MenuButton2D.Types type, Transform parent, string res, float x = 0, float y = 0)
 	{
-		MenuButton2D b = B.Button(name, type, owner, parent, res);
+		MenuButton2D b = B.Button(name, type, null, parent, res);
 		At(b.gameObject, x, y);
 		return b;
 	}
 
-	static T Stage<T>(string name, Transform root) where T : GameStage
+	// Objects wake in creation order, and a stage or popup hiding in its Awake must find its parts
+	// awake: parts go under a content object made first, and the owner is made last and adopts it.
+	static Transform Content(string name)
+	{
+		return B.Ui(name).transform;
+	}
+
+	static T Stage<T>(string name, Transform content, Transform root, params MenuButton2D[] buttons) where T : GameStage
 	{
 		T s = B.Add<T>(name, root);
 		s.hideOnAwake = true;
+		content.SetParent(s.transform);
+		s.buttons = buttons;
+		B.Wire(s, buttons);
 		return s;
 	}
 
-	static T Popup<T>(string name, Transform parent, GameStage owner, params (string name, MenuButton2D.Types type, string res)[] btns) where T : PopupPanel
+	// The popup's buttons call owner.buttonsHandler; the owner wires them (B.Wire) once it exists.
+	static T Popup<T>(string name, Transform parent, params (string name, MenuButton2D.Types type, string res)[] btns) where T : PopupPanel
 	{
+		Transform panel = Content(name + "Panel");
+		TweenPositionUI pos = panel.gameObject.AddComponent<TweenPositionUI>();
+		pos.from = new Vector2(0, -480);
+		pos.duration = 0.3f;
+		MenuButton2D[] buttons = new MenuButton2D[btns.Length];
+		for (int i = 0; i < btns.Length; i++)
+			buttons[i] = Btn(btns[i].name, btns[i].type, panel, btns[i].res, (i - (btns.Length - 1) / 2f) * 160, -80);
+		Text title = Txt(name + "Title", panel), label = Txt(name + "Label", panel);
+		GameObject check = Img(name + "Check", panel).gameObject;
 		GameObject go = B.Ui(name, parent);
 		Image bg = go.AddComponent<Image>();
+		TweenColorUI fade = ColorTween(go, new Color(0, 0, 0, 0), new Color(0, 0, 0, 0.6f));
+		fade.duration = 0.3f;
 		T p = go.AddComponent<T>();
+		panel.SetParent(go.transform);
 		p.hideAtStart = true;
 		p.background = bg;
-		p.tweenColor = ColorTween(go, new Color(0, 0, 0, 0), new Color(0, 0, 0, 0.6f));
-		GameObject panel = B.Ui(name + "Panel", go.transform);
-		TweenPositionUI pos = panel.AddComponent<TweenPositionUI>();
-		pos.from = new Vector2(0, -480);
-		p.buttons = new MenuButton2D[btns.Length];
-		for (int i = 0; i < btns.Length; i++)
-			p.buttons[i] = Btn(btns[i].name, btns[i].type, owner, panel.transform, btns[i].res, (i - (btns.Length - 1) / 2f) * 160, -80);
+		p.tweenColor = fade;
+		p.buttons = buttons;
 		if (p is AdsPopup a)
 		{
 			a.position = pos;
-			a.title = Txt(name + "Title", panel.transform);
-			a.label = Txt(name + "Label", panel.transform);
+			a.title = title;
+			a.label = label;
 		}
 		else if (p is Ask4RatePopup r)
 		{
 			r.position = pos;
-			r.label = Txt(name + "Label", panel.transform);
-			r.check = Img(name + "Check", panel.transform).gameObject;
+			r.label = label;
+			r.check = check;
 		}
 		return p;
 	}
@@ -158,131 +176,141 @@ public static class GameScene
 		return d;
 	}
 
-	static void NewItem(Transform root)
-	{
-		NewItemUI n = Stage<NewItemUI>("NewItemUI", root);
-		n.background = Background.BGTypes.Home;
-		n.label = Txt("NewItemLabel", n.transform);
-		n.icon = Img("NewItemIcon", n.transform);
-		n.sprites = Sprites(Item.TOTAL_ITEMS);
-		n.buttons = new[] { Btn("NewItemContinue", MenuButton2D.Types.Continue, n, n.transform, "btn_continue", 0, -120) };
-	}
-
 	// ---- stages
 
 	static void Pause(Transform root)
 	{
-		PauseUI p = Stage<PauseUI>("PauseUI", root);
-		Transform t = p.transform;
-		p.dayLabel = Txt("PauseDay", t);
+		Transform t = Content("PauseContent");
+		Text day = Txt("PauseDay", t);
+		MenuButton2D music = Btn("PauseMusic", MenuButton2D.Types.Music, t, null, -60, 40), sound = Btn("PauseSound", MenuButton2D.Types.Sound, t, null, 60, 40);
+		Image musicIcon = Img("PauseMusicIcon", music.transform), soundIcon = Img("PauseSoundIcon", sound.transform);
+		PauseUI p = Stage<PauseUI>("PauseUI", t, root, music, sound,
+			Btn("PauseContinue", MenuButton2D.Types.Continue, t, "btn_continue", 0, -20),
+			Btn("PauseRetry", MenuButton2D.Types.Retry, t, "btn_retry", 0, -80),
+			Btn("PauseHome", MenuButton2D.Types.Home, t, "btn_home", 0, -140));
+		p.dayLabel = day;
+		p.musicIcon = musicIcon;
+		p.soundIcon = soundIcon;
 		p.musicIcons = Sprites(2);
 		p.soundIcons = Sprites(2);
-		p.buttons = new[] {
-			Btn("PauseMusic", MenuButton2D.Types.Music, p, t, null, -60, 40),
-			Btn("PauseSound", MenuButton2D.Types.Sound, p, t, null, 60, 40),
-			Btn("PauseContinue", MenuButton2D.Types.Continue, p, t, "btn_continue", 0, -20),
-			Btn("PauseRetry", MenuButton2D.Types.Retry, p, t, "btn_retry", 0, -80),
-			Btn("PauseHome", MenuButton2D.Types.Home, p, t, "btn_home", 0, -140) };
-		p.musicIcon = Img("PauseMusicIcon", p.buttons[0].transform);
-		p.soundIcon = Img("PauseSoundIcon", p.buttons[1].transform);
+	}
+
+	static TweenScaleUI Pulse(MenuButton2D b)
+	{
+		TweenScaleUI t = b.gameObject.AddComponent<TweenScaleUI>();
+		t.xTo = t.yTo = 1.1f;
+		t.duration = 0.5f;
+		return t;
 	}
 
 	static void GoodJob(Transform root)
 	{
-		GoodJobUI g = Stage<GoodJobUI>("GoodJobUI", root);
-		Transform t = g.transform;
-		g.subTitle = Txt("GoodJobSubtitle", t);
-		g.coinCounter = Txt("GoodJobCoins", t);
-		g.tipsCounter = Txt("GoodJobTips", t);
-		g.moneyCounter = Txt("GoodJobTotal", t);
-		g.resultIcon = Img("GoodJobResultIcon", t);
-		g.resultCounter = Txt("GoodJobResult", t);
-		g.goalCounter = Txt("GoodJobGoal", t);
-		g.scoreIcon = Img("GoodJobScoreIcon", t);
-		g.scoreCounter = Txt("GoodJobScore", t);
-		g.nextItem = Txt("GoodJobNextItem", t);
-		g.sprites = Sprites(3);
-		g.stars = B.Add<GoodJobStars>("GoodJobStars", t);
-		g.stars.soundDelay = 0.3f;
-		g.stars.stars = new TweenScaleUI[3];
+		Transform t = Content("GoodJobContent");
+		string[] names = { "Subtitle", "Coins", "Tips", "Total", "Result", "Goal", "Score", "NextItem" };
+		Text[] x = new Text[names.Length];
+		for (int i = 0; i < names.Length; i++) x[i] = Txt("GoodJob" + names[i], t);
+		Image resultIcon = Img("GoodJobResultIcon", t), scoreIcon = Img("GoodJobScoreIcon", t);
+		GoodJobStars stars = B.Add<GoodJobStars>("GoodJobStars", t);
+		stars.soundDelay = 0.3f;
+		stars.stars = new TweenScaleUI[3];
 		for (int i = 0; i < 3; i++)
 		{
-			g.stars.stars[i] = Pop(At(B.Ui("Star" + i, g.stars.transform), (i - 1) * 80, 0));
-			g.stars.stars[i].delay = i * 0.3f;
-			g.stars.stars[i].gameObject.AddComponent<Image>().sprite = Pic();
+			stars.stars[i] = Pop(At(B.Ui("Star" + i, stars.transform), (i - 1) * 80, 60));
+			stars.stars[i].gameObject.AddComponent<Image>().sprite = Pic();
+			stars.stars[i].delay = i * 0.3f;
+			stars.stars[i].duration = 0.4f;
 		}
 		GameObject tw = B.Ui("GoodJobTweens", t);
-		g.waitTween = Tw<TweenFloat>(tw);
-		g.gainTween = Tw<TweenFloat>(tw);
-		g.tipsTween = Tw<TweenFloat>(tw);
-		g.totalTween = Tw<TweenFloat>(tw);
-		g.diffTween = Tw<TweenFloat>(tw);
-		g.buttons = new[] {
-			Btn("GoodJobContinue", MenuButton2D.Types.Continue, g, t, "btn_continue", 0, -120),
-			Btn("GoodJobAds", MenuButton2D.Types.ContinueAds, g, t, "btn_double", 0, -180),
-			Btn("GoodJobShop", MenuButton2D.Types.Shop, g, t, "btn_shop", -200, -120),
-			Btn("GoodJobHome", MenuButton2D.Types.Home, g, t, "btn_home", 200, -120) };
-		g.shopBtn = g.buttons[2];
-		g.buttonsAnim = new TweenPositionUI[4];
+		TweenFloat[] f = new TweenFloat[5];
+		for (int i = 0; i < 5; i++) f[i] = Tw<TweenFloat>(tw);
+		MenuButton2D[] btns = {
+			Btn("GoodJobContinue", MenuButton2D.Types.Continue, t, "btn_continue", 0, -120),
+			Btn("GoodJobAds", MenuButton2D.Types.ContinueAds, t, "btn_double", 0, -180),
+			Btn("GoodJobShop", MenuButton2D.Types.Shop, t, "btn_shop", -200, -120),
+			Btn("GoodJobHome", MenuButton2D.Types.Home, t, "btn_home", 200, -120) };
+		TweenPositionUI[] anims = new TweenPositionUI[4];
 		for (int i = 0; i < 4; i++)
 		{
-			TweenPositionUI p = g.buttonsAnim[i] = g.buttons[i].gameObject.AddComponent<TweenPositionUI>();
-			p.to = g.buttons[i].transform.localPosition;
+			TweenPositionUI p = anims[i] = btns[i].gameObject.AddComponent<TweenPositionUI>();
+			p.to = btns[i].transform.localPosition;
 			p.from = p.to + new Vector2(0, -300);
 			p.delay = i * 0.1f;
+			p.duration = 0.4f;
 		}
-		g.popAdsBtn = g.buttons[1].gameObject.AddComponent<TweenScaleUI>();
-		g.popAdsBtn.xTo = g.popAdsBtn.yTo = 1.1f;
-		g.popShopAlert = Pop(Img("GoodJobShopAlert", g.buttons[2].transform).gameObject);
-		g.arrow = Arrow("GoodJobArrow", t);
-		g.ask4Rate = Popup<Ask4RatePopup>("RatePopup", t, g, ("RateYes", T_Yes, "btn_yes"), ("RateNo", T_No, "btn_no"), ("RateNoAsk", MenuButton2D.Types.NoAsk, "btn_noask"));
-		g.adsPopup = Popup<AdsPopup>("GoodJobAdsPopup", t, g, ("GoodJobAdsYes", MenuButton2D.Types.YesAds, "btn_yes"), ("GoodJobAdsNo", MenuButton2D.Types.NoAds, "btn_no"));
-		g.adsFailPopup = Popup<AdsPopup>("GoodJobFailPopup", t, g, ("GoodJobFailOk", T_Ok, "btn_ok"));
+		TweenScaleUI popAds = Pulse(btns[1]), popShop = Pop(Img("GoodJobShopAlert", btns[2].transform).gameObject);
+		TutoArrow arrow = Arrow("GoodJobArrow", t);
+		Ask4RatePopup rate = Popup<Ask4RatePopup>("RatePopup", t, ("RateYes", T_Yes, "btn_yes"), ("RateNo", T_No, "btn_no"), ("RateNoAsk", MenuButton2D.Types.NoAsk, "btn_noask"));
+		AdsPopup ads = Popup<AdsPopup>("GoodJobAdsPopup", t, ("GoodJobAdsYes", MenuButton2D.Types.YesAds, "btn_yes"), ("GoodJobAdsNo", MenuButton2D.Types.NoAds, "btn_no"));
+		AdsPopup fail = Popup<AdsPopup>("GoodJobFailPopup", t, ("GoodJobFailOk", T_Ok, "btn_ok"));
+		fail.label.text = "No video available";
+
+		GoodJobUI g = Stage<GoodJobUI>("GoodJobUI", t, root, btns);
+		g.background = Background.BGTypes.Home;
+		g.subTitle = x[0]; g.coinCounter = x[1]; g.tipsCounter = x[2]; g.moneyCounter = x[3];
+		g.resultCounter = x[4]; g.goalCounter = x[5]; g.scoreCounter = x[6]; g.nextItem = x[7];
+		g.resultIcon = resultIcon;
+		g.scoreIcon = scoreIcon;
+		g.sprites = Sprites(3);
+		g.stars = stars;
+		g.waitTween = f[0]; g.gainTween = f[1]; g.tipsTween = f[2]; g.totalTween = f[3]; g.diffTween = f[4];
+		g.buttonsAnim = anims;
+		g.shopBtn = btns[2];
+		g.popAdsBtn = popAds;
+		g.popShopAlert = popShop;
+		g.arrow = arrow;
+		g.ask4Rate = rate;
+		g.adsPopup = ads;
+		g.adsFailPopup = fail;
+		B.Wire(g, rate.buttons);
+		B.Wire(g, ads.buttons);
+		B.Wire(g, fail.buttons);
 	}
 
 	static void BadJob(Transform root)
 	{
-		BadJobUI b = Stage<BadJobUI>("BadJobUI", root);
-		Transform t = b.transform;
+		Transform t = Content("BadJobContent");
+		Txt("BadJobTitle", t, "Bad job!");
+		MenuButton2D[] btns = {
+			Btn("BadJobRetry", MenuButton2D.Types.Retry, t, "btn_retry", 0, -60),
+			Btn("BadJobHome", MenuButton2D.Types.Home, t, "btn_home", 200, -120),
+			Btn("BadJobAds", MenuButton2D.Types.RetryAds, t, "btn_moretime", 0, -120),
+			Btn("BadJobShop", MenuButton2D.Types.Shop, t, "btn_shop", -200, -120) };
+		TweenScaleUI popAds = Pulse(btns[2]), popShop = Pop(Img("BadJobShopAlert", btns[3].transform).gameObject);
+		AdsPopup ads = Popup<AdsPopup>("BadJobAdsPopup", t, ("BadJobAdsYes", T_Yes, "btn_yes"), ("BadJobAdsNo", T_No, "btn_no"));
+		AdsPopup fail = Popup<AdsPopup>("BadJobFailPopup", t, ("BadJobFailOk", T_Ok, "btn_ok"));
+		fail.label.text = "No video available";
+		BadJobUI b = Stage<BadJobUI>("BadJobUI", t, root, btns);
 		b.background = Background.BGTypes.Settings;
-		b.buttons = new[] {
-			Btn("BadJobRetry", MenuButton2D.Types.Retry, b, t, "btn_retry", 0, -60),
-			Btn("BadJobHome", MenuButton2D.Types.Home, b, t, "btn_home", 200, -120),
-			Btn("BadJobAds", MenuButton2D.Types.RetryAds, b, t, "btn_moretime", 0, -120),
-			Btn("BadJobShop", MenuButton2D.Types.Shop, b, t, "btn_shop", -200, -120) };
-		b.popAdsBtn = b.buttons[2].gameObject.AddComponent<TweenScaleUI>();
-		b.popAdsBtn.xTo = b.popAdsBtn.yTo = 1.1f;
-		b.popShopAlert = Pop(Img("BadJobShopAlert", b.buttons[3].transform).gameObject);
-		b.popup = Popup<AdsPopup>("BadJobAdsPopup", t, b, ("BadJobAdsYes", T_Yes, "btn_yes"), ("BadJobAdsNo", T_No, "btn_no"));
-		b.failPopup = Popup<AdsPopup>("BadJobFailPopup", t, b, ("BadJobFailOk", T_Ok, "btn_ok"));
+		b.popAdsBtn = popAds;
+		b.popShopAlert = popShop;
+		b.popup = ads;
+		b.failPopup = fail;
+		B.Wire(b, ads.buttons);
+		B.Wire(b, fail.buttons);
 	}
 
 	static void EndGame(Transform root)
 	{
-		EndGameUI e = Stage<EndGameUI>("EndGameUI", root);
-		Txt("EndGameTitle", e.transform, "The End");
-		e.buttons = new[] { Btn("EndGameHome", MenuButton2D.Types.Home, e, e.transform, "btn_home", 0, -120) };
+		Transform t = Content("EndGameContent");
+		Txt("EndGameTitle", t, "You baked every day!");
+		Stage<EndGameUI>("EndGameUI", t, root, Btn("EndGameHome", MenuButton2D.Types.Home, t, "btn_home", 0, -120));
 	}
 
 	static void Shop(Transform root)
 	{
-		ShopUI s = Stage<ShopUI>("ShopUI", root);
-		Transform t = s.transform;
-		s.background = Background.BGTypes.Home;
-		s.buttons = new[] { Btn("ShopBack", MenuButton2D.Types.Back, s, t, "btn_back", -340, 200) };
-		s.credit = Txt("ShopCredit", t, "0");
-		s.tween = Tw<TweenFloat>(s.credit.gameObject);
-		s.items = B.Add<ShopItems>("ShopItems", t);
-		s.items.items = new ShopItem[Item.TOTAL_ITEMS];
+		Transform t = Content("ShopContent");
+		MenuButton2D back = Btn("ShopBack", MenuButton2D.Types.Back, t, "btn_back", -340, 200);
+		Text credit = Txt("ShopCredit", t, "0");
+		ShopItems items = B.Add<ShopItems>("ShopItems", t);
+		items.items = new ShopItem[Item.TOTAL_ITEMS];
 		for (int i = 0; i < Item.TOTAL_ITEMS; i++)
 		{
-			GameObject go = At(B.Ui("Shop" + (Item.Type)i, s.items.transform), -300 + i / 3 * 120, 100 - i % 3 * 120);
+			string n = "Shop" + (Item.Type)i;
+			GameObject go = At(B.Ui(n, items.transform), -300 + i / 3 * 120, 100 - i % 3 * 120);
 			go.AddComponent<Image>().sprite = Pic();
-			ShopItem it = s.items.items[i] = go.AddComponent<ShopItem>();
+			ShopItem it = items.items[i] = go.AddComponent<ShopItem>();
 			it.item = (Item.Type)i;
 			it.button = go.AddComponent<Button>();
-			it.button.onClick.AddListener(() => s.itemHandler(it));
-			string n = "Shop" + (Item.Type)i;
 			it.itemIcon = Img(n + "Icon", go.transform);
 			it.Shadow = Img(n + "Shadow", go.transform);
 			it.levelBar = Img(n + "Level", go.transform);
@@ -291,10 +319,38 @@ public static class GameScene
 			it.lockIcon = Img(n + "Lock", go.transform);
 			it.sellLabel = Txt(n + "Sell", go.transform);
 		}
-		s.arrow = Arrow("ShopArrow", t);
-		s.popup = Popup<AdsPopup>("ShopVideoPopup", t, s, ("ShopVideoYes", T_Yes, "btn_yes"), ("ShopVideoNo", T_No, "btn_no"));
-		s.moneyPopup = Popup<AdsPopup>("ShopMoneyPopup", t, s, ("ShopMoneyOk", T_Ok, "btn_ok"));
-		s.moneyPopup.label.text = "Not enough money!";
+		TutoArrow arrow = Arrow("ShopArrow", t);
+		AdsPopup video = Popup<AdsPopup>("ShopVideoPopup", t, ("ShopVideoYes", T_Yes, "btn_yes"), ("ShopVideoNo", T_No, "btn_no"));
+		AdsPopup money = Popup<AdsPopup>("ShopMoneyPopup", t, ("ShopMoneyOk", T_Ok, "btn_ok"));
+		money.label.text = "Not enough money!";
+		ShopUI s = Stage<ShopUI>("ShopUI", t, root, back);
+		s.background = Background.BGTypes.Home;
+		s.credit = credit;
+		s.tween = Tw<TweenFloat>(credit.gameObject);
+		s.tween.duration = 0.5f;
+		s.items = items;
+		foreach (ShopItem it in items.items)
+		{
+			ShopItem x = it;
+			x.button.onClick.AddListener(() => s.itemHandler(x));
+		}
+		s.arrow = arrow;
+		s.popup = video;
+		s.moneyPopup = money;
+		B.Wire(s, video.buttons);
+		B.Wire(s, money.buttons);
+	}
+
+	static void NewItem(Transform root)
+	{
+		Transform t = Content("NewItemContent");
+		Text label = Txt("NewItemLabel", t);
+		Image icon = Img("NewItemIcon", t);
+		NewItemUI n = Stage<NewItemUI>("NewItemUI", t, root, Btn("NewItemContinue", MenuButton2D.Types.Continue, t, "btn_continue", 0, -120));
+		n.background = Background.BGTypes.Home;
+		n.label = label;
+		n.icon = icon;
+		n.sprites = Sprites(Item.TOTAL_ITEMS);
 	}
 
 	// ---- HUD and gameplay

@@ -57,9 +57,12 @@ public class GoalCounter : MonoBehaviour
 		satisfaction += amount;
 	}
 
+	/// <summary>
+	/// The tutorial day has no goal to miss.
+	/// </summary>
 	public bool isGoalLeft()
 	{
-		return _value < GameManager.goal;
+		return !GameUI.trainingMode && _value < GameManager.goal;
 	}
 
 	/// <summary>

@@ -136,8 +136,8 @@ public class LevelSelectorTest : GameStage {
 			go.SetActive(true);
 
 			MenuButton2D button = go.GetComponent<MenuButton2D>();
-			button.setLabel((i == 0 ? TextManager.translate["res_training"] : TextManager.translate["res_gameday"].Replace("%1d", i.ToString()))
-				+ " " + new string('*', PrefManager.Instance.getDayStars(i)));
+			button.setLabel(((i == 0 ? TextManager.translate["res_training"] : TextManager.translate["res_gameday"].Replace("%1d", i.ToString()))
+				+ " " + new string('*', PrefManager.Instance.getDayStars(i))).TrimEnd());
 			button.setActivated(_activated);
 			button.GetComponent<Button>().onClick.AddListener(() => buttonsHandler(button));
 

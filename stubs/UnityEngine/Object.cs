@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		public string name { get; set; }
+		public virtual string name { get; set; }
 		public HideFlags hideFlags { get; set; }
 
 		public static bool operator ==(Object a, Object b)
@@ -45,6 +45,7 @@ namespace UnityEngine
 		internal GameObject go;
 		internal bool awoken, live, started;
 		public GameObject gameObject { get { return go; } }
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public Transform transform { get { return go.transform; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
