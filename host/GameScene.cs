@@ -65,22 +65,16 @@ public static class GameScene
 		return i;
 	}
 
-	static BoxCollider2D Box(GameObject go, float w, float h)
+	static void Box(GameObject go, float w, float h)
 	{
-		BoxCollider2D c = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
-		c.size = new Vector2(w, h);
-		return c;
+		go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
 	}
 
-	static T Tw<T>(GameObject go) where T : TweenUI
-	{
-		return go.AddComponent<T>();
-	}
-
-	static TweenScaleUI Pop(GameObject go)
+	static TweenScaleUI Pop(GameObject go, float duration = 0.4f)
 	{
 		TweenScaleUI t = go.AddComponent<TweenScaleUI>();
 		t.xFrom = t.yFrom = 0;
+		t.duration = duration;
 		return t;
 	}
 
@@ -88,6 +82,7 @@ public static class GameScene
 	{
 		TweenColorUI t = go.AddComponent<TweenColorUI>();
 		t.colorGradient = B.Gradient(from, to);
+		t.duration = 0.4f;
 		return t;
 	}
 
@@ -126,7 +121,7 @@ public static class GameScene
 		for (int i = 0; i < btns.Length; i++)
 			buttons[i] = Btn(btns[i].name, btns[i].type, panel, btns[i].res, (i - (btns.Length - 1) / 2f) * 160, -80);
 		Text title = Txt(name + "Title", panel), label = Txt(name + "Label", panel);
-		GameObject check = Img(name + "Check", panel).gameObject;
+		GameObject check = typeof(T) == typeof(Ask4RatePopup) ? Img(name + "Check", panel).gameObject : null;
 		GameObject go = B.Ui(name, parent);
 		Image bg = go.AddComponent<Image>();
 		TweenColorUI fade = ColorTween(go, new Color(0, 0, 0, 0), new Color(0, 0, 0, 0.6f));
@@ -168,8 +163,7 @@ public static class GameScene
 		DayMessage d = go.AddComponent<DayMessage>();
 		d.title = Txt("DayTitle", go.transform);
 		d.goal = Txt("DayGoal", go.transform);
-		d.tweenIn = Pop(go);
-		d.tweenIn.duration = 0.5f;
+		d.tweenIn = Pop(go, 0.5f);
 		TweenAlphaUI a = go.AddComponent<TweenAlphaUI>();
 		a.from = 1; a.to = 0; a.duration = 0.5f;
 		d.tweenOut = a;
@@ -222,7 +216,7 @@ public static class GameScene
 		}
 		GameObject tw = B.Ui("GoodJobTweens", t);
 		TweenFloat[] f = new TweenFloat[5];
-		for (int i = 0; i < 5; i++) f[i] = Tw<TweenFloat>(tw);
+		for (int i = 0; i < 5; i++) f[i] = tw.AddComponent<TweenFloat>();
 		MenuButton2D[] btns = {
 			Btn("GoodJobContinue", MenuButton2D.Types.Continue, t, "btn_continue", 0, -120),
 			Btn("GoodJobAds", MenuButton2D.Types.ContinueAds, t, "btn_double", 0, -180),
@@ -326,7 +320,7 @@ public static class GameScene
 		ShopUI s = Stage<ShopUI>("ShopUI", t, root, back);
 		s.background = Background.BGTypes.Home;
 		s.credit = credit;
-		s.tween = Tw<TweenFloat>(credit.gameObject);
+		s.tween = credit.gameObject.AddComponent<TweenFloat>();
 		s.tween.duration = 0.5f;
 		s.items = items;
 		foreach (ShopItem it in items.items)
@@ -470,7 +464,7 @@ public static class GameScene
 			o.result.anim.automaticController = false;
 			TweenScaleUI rs = Pop(res);
 			TweenAlphaUI ra = res.AddComponent<TweenAlphaUI>();
-			ra.from = 1; ra.to = 0;
+			ra.from = 1; ra.to = 0; ra.duration = 0.4f;
 			o.result.anim.animations = new[] { B.Group("show", rs), B.Group("hide", ra) };
 		}
 	}
@@ -480,7 +474,7 @@ public static class GameScene
 		GameObject station = At(B.Go(BaseItem.CRAFTING), -20, -150);
 		Box(station, 110, 130);
 		CraftingCake c = (CraftingCake)CupcakeObj<CraftingCake>("CraftingCake", station.transform, 0, -40);
-		c.gameObject.AddComponent<TweenScaleUI>();
+		Pop(c.gameObject);
 		c.shadow = Spr("CraftingShadow", station.transform, 90, 20, 0, -45).gameObject;
 	}
 
@@ -494,7 +488,7 @@ public static class GameScene
 			Box(go, 60, 70);
 			ShowCase s = m.showcases[i] = go.AddComponent<ShowCase>();
 			ShowCaseCake k = (ShowCaseCake)CupcakeObj<ShowCaseCake>("ShowcaseCake" + i, go.transform, 0, -30);
-			k.gameObject.AddComponent<TweenScaleUI>().xFrom = 0.5f;
+			Pop(k.gameObject);
 			k.slotId = i;
 			k.shadow = Spr("ShowcaseShadow" + i, go.transform, 60, 16, 0, -33).gameObject;
 			s.cupcake = k;
@@ -523,7 +517,7 @@ public static class GameScene
 	static void Gains(Transform t)
 	{
 		GainIndicators g = B.Add<GainIndicators>("GainIndicators", t);
-		g.transform.localPosition = new Vector3(0, 200, 0);
+		g.transform.localPosition = new Vector3(0, 180, 0);
 		g.colors = new Color[12];
 		for (int i = 0; i < 6; i++)
 		{
@@ -545,6 +539,11 @@ public static class GameScene
 			ind.alpha = go.AddComponent<TweenAlphaUI>();
 			ind.alpha.from = 1; ind.alpha.to = 0;
 			ind.pos = go.AddComponent<TweenPositionUI>();
+			// Over order i / 2, where GainIndicators.init (which nothing calls) would put it.
+			float x = (i / 2 - 2) * 150;
+			ind.pos.from = new Vector2(x, 0);
+			ind.pos.to = new Vector2(x, 48);
+			At(go, x, 0);
 			ind.anim = go.AddComponent<TweenControllerUI>();
 		}
 	}

@@ -75,13 +75,9 @@ public class GameTimer : MonoBehaviour
 		_running = true;
 	}
 
-	/// <summary>
-	/// Used when a day is left: the end handlers go too, so the next day registers its own once.
-	/// </summary>
 	public void stop()
 	{
 		_running = false;
-		onTimerEnds = null;
 	}
 
 	public void resume()

@@ -72,6 +72,7 @@ public class GameUI : GameStage
     /// </summary>
     private void Start()
     {
+        GainIndicators.Instance.init();
         if (LevelSelectorTest.gotoShop)
         {
             ShopUI.Instance.stageFrom = LevelSelectorTest.Instance;

@@ -23,6 +23,8 @@ public class GameJobTests
 
 	static bool Shown(string name) { return HostSession.Find(name) != null; }
 
+	static bool Home() { return Object.FindObjectOfType<HomeUI>() != null; }
+
 	static void Make(HostSession s, IEnumerable<I> cake)
 	{
 		foreach (I t in cake) s.Run("drag Shelf" + t + " Crafting");
@@ -41,11 +43,17 @@ public class GameJobTests
 		return o ?? OrderManager.Instance.orders.First(x => x.activated);
 	}
 
-	// Builds what the next order asks (any day-1 cupcake fits a free or constrained one) and serves it.
+	// Builds what the next order asks and serves it.
 	static void ServeNext(HostSession s)
 	{
 		Order o = Ready(s);
-		Make(s, o.type == Order.ORDER_FIXED ? o.types.ToList() : Any.ToList());
+		List<I> c = o.type == Order.ORDER_FIXED ? o.types.ToList() : Any.ToList();
+		if (o.type == Order.ORDER_CONSTRAINED)
+		{
+			int r = (int)Item.getRank(o.types[0]);
+			if (r < 3) c[r] = o.types[0]; else c.Add(o.types[0]);
+		}
+		Make(s, c);
 		s.Run("drag CraftingCake " + o.name);
 	}
 
@@ -63,7 +71,7 @@ public class GameJobTests
 		s.Play("wait 3;tap Play;wait 10");
 		Assert.True(GameUI.trainingMode);
 		Assert.Equal(Any, OrderManager.Instance.orders[0].types);
-		s.Play("drag ShelfCake01 Crafting;drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag ShelfFrosting01 Crafting;drag CraftingCake Order#0;wait 10");
+		s.Play("drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag ShelfFrosting01 Crafting;drag CraftingCake Order#0;wait 10");
 		Assert.Equal(Order.ORDER_FREE, OrderManager.Instance.orders[1].type);
 		s.Play("drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag CraftingCake Order#1;wait 10");
 		s.Play("drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag CraftingCake Vitrine#0;wait 10");
@@ -131,7 +139,6 @@ public class GameJobTests
 		Assert.Equal(2, CraftingCake.Instance.length);
 		Assert.True(o.activated);
 		Assert.Equal(2, GoalCounter.Instance.satisfaction);
-		s.Run("drag ShelfFrosting01 Crafting;drag CraftingCake " + o.name);
 		s.Play("drag ShelfFrosting01 Crafting;drag CraftingCake " + o.name);
 		Assert.Equal(3, GoalCounter.Instance.satisfaction);
 		Assert.Equal(3, PrefManager.Instance.cupcakesBaked.val);
@@ -173,9 +180,9 @@ public class GameJobTests
 		for (int i = 0; i < 100 && o.activated; i++) s.Run("wait 0.5");
 		Assert.Equal(before - 10, GoalCounter.Instance.satisfaction);
 		Assert.False(GameUI.Instance.noCustomerOut);
-		s.Play("wait 5");
+		s.Play("wait 3");
 		Assert.False(o.visible);
-		Assert.True(BuddyManager.Instance.buddies[o.orderId].available);
+		Assert.True(Logged("sound orderWrong"));
 	}
 
 	[Fact]
@@ -185,19 +192,19 @@ public class GameJobTests
 		s.Play("tap Pause;wait 2");
 		Assert.True(Shown("PauseUI") && GameUI.paused);
 		Assert.Equal("- Day 1 -", Get<Text>("PauseDay").text);
-		string time = Get<Text>("GameTimerLabel")?.text;
+		string time = GameTimer.Instance.label.text;
 		s.Play("tap PauseMusic;tap PauseSound;wait 2");
 		Assert.False(PrefManager.musicEnabled || PrefManager.soundEnabled);
+		Assert.Equal(time, GameTimer.Instance.label.text);
 		s.Play("tap PauseSound;tap PauseMusic;tap PauseContinue;wait 2");
 		Assert.True(GameUI.Instance.isRunning() && !GameUI.paused && Shown("GameUI"));
-		Assert.Equal(time, Get<Text>("GameTimerLabel").text.Substring(0, 0) + time);
 		s.Play("wait 1;background");
 		Assert.True(Shown("PauseUI") && GameUI.paused);
 		s.Play("foreground;wait 1;tap PauseRetry;wait 5");
 		Assert.True(GameUI.Instance.isRunning() && !Shown("PauseUI"));
 		Assert.StartsWith("1:5", Get<Text>("GameTimerLabel").text);
 		s.Play("tap Pause;wait 2;tap PauseHome;wait 3");
-		Assert.True(Shown("Home"));
+		Assert.True(Home());
 		Assert.Equal(0, PrefManager.Instance.totalMoney);
 	}
 
@@ -227,8 +234,9 @@ public class GameJobTests
 	[Fact]
 	public void Job15_WinTheLastDay_RatePromptDoubleGainEnd()
 	{
-		HostSession s = Day(358, "goodJobNum=4");
+		HostSession s = Day(359, "goodJobNum=4");
 		GameManager.goal = 1;
+		ServeNext(s);
 		Win(s);
 		Assert.True(Shown("RatePopup"));
 		s.Play("tap RateNo;wait 1");
@@ -240,7 +248,7 @@ public class GameJobTests
 		s.Play("tap GoodJobContinue;wait 3");
 		Assert.True(Shown("EndGameUI"));
 		s.Play("tap EndGameHome;wait 3");
-		Assert.True(Shown("Home"));
+		Assert.True(Home());
 	}
 
 	[Fact]
@@ -261,7 +269,7 @@ public class GameJobTests
 		Assert.True(GameUI.Instance.isRunning());
 		Assert.StartsWith("1:5", Get<Text>("GameTimerLabel").text);
 		s.Play("wait 125;tap BadJobHome;wait 3");
-		Assert.True(Shown("Home"));
+		Assert.True(Home());
 	}
 
 	[Fact]

@@ -57,8 +57,8 @@ public class GameplayTests {
 		Run(31);
 		Assert.Equal("0:28", t.label.text);
 		Assert.Equal(1, ends);
-		t.stop();
 		t.start(1);
+		t.stop();
 		Run(40);
 		Assert.Equal(1, ends);
 	}

@@ -94,7 +94,7 @@ public class MenusJobTests
 	[Fact]
 	public void PlayAfterAWonDay_LevelSelector_Shop_Reset_Back_StartADay()
 	{
-		HostSession s = Start("topDayPlayed=2\ndaysMaxStars.1=3\n");
+		HostSession s = Start("topDayPlayed=2\ndaysMaxStars.1=3\nshopTutoPassed=1\n");
 		s.Play("wait 3;tap Play;wait 2.5");
 		Assert.True(LevelSelectorTest.Instance.visible);
 		Assert.Equal("Day 1 ***", Get<MenuButton2D>("Day#1").label.text);

@@ -1,0 +1,80 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HostFixture;
+
+// The slips of issue 7 that gave wrong results, each played through the host.
+public class SlipTests
+{
+	// Day 3 is a money day with no new item; the level selector loads it the same way.
+	static HostSession Day(string prefs = null)
+	{
+		HostSession s = Start(prefs);
+		s.Play("wait 0.1");
+		GameManager.currentDay = 3;
+		EngineLoop.LoadScene("Game");
+		s.Play("wait 6");
+		return s;
+	}
+
+	// Lets the running day reach its end with this gain, its goal reached or not.
+	static void EndDay(HostSession s, int gain, bool goalReached, float seconds = 125)
+	{
+		GameManager.gameMoney = gain;
+		GameManager.gameTips = 0;
+		MoneyCounter.Instance.money = gain;
+		GoalCounter.Instance.satisfaction = goalReached ? GameManager.goal : 0;
+		s.Play("wait " + seconds);
+	}
+
+	static int Wins() { return EngineLoop.log.Count(l => l.StartsWith("track game/win/003")); }
+
+	[Fact]
+	public void WinningKeepsTheDaysBestStars()
+	{
+		HostSession s = Day("daysMaxStars.3=3\n");
+		EndDay(s, GameManager.starGoal1, true);
+		Assert.True(GoodJobUI.Instance.visible);
+		Assert.Contains("daysMaxStars.3=3", Saved());
+	}
+
+	[Fact]
+	public void WithSoundOff_ButtonsActingAfterTheClickSoundStillAct()
+	{
+		HostSession s = Start("soundEnabled=0\n");
+		s.Play("wait 3;tap MoreGames;wait 1");
+		Assert.True(Logged("showMoreGames"));
+	}
+
+	[Fact]
+	public void ARetriedDayEndsOnce()
+	{
+		HostSession s = Day();
+		s.Play("tap Pause;wait 2;tap PauseRetry;wait 8");
+		EndDay(s, 400, true);
+		Assert.Equal(1, Wins());
+		Assert.Contains("currentMoney=400", Saved());
+	}
+
+	[Fact]
+	public void MoreTimeByVideo_BanksTheDaysMoneyOnce()
+	{
+		HostSession s = Day();
+		EndDay(s, 500, false);
+		Assert.True(BadJobUI.Instance.visible);
+		Assert.Contains("currentMoney=500", Saved());
+		s.Play("tap BadJobAds;wait 1;tap BadJobAdsYes;wait 6");
+		EndDay(s, 600, true, GameManager.Instance.timeAddedByAds + 10);
+		Assert.Equal(1, Wins());
+		Assert.Contains("currentMoney=600", Saved());
+	}
+
+	[Fact]
+	public void EachDayGetsItsOwnNumberOfCustomers()
+	{
+		Start();
+		GameManager.Instance.setCurrentDay(60);
+		GameManager.Instance.setCurrentDay(0);
+		Assert.Equal(1, GameManager.currentMaxCustomers);
+	}
+}
