@@ -539,11 +539,6 @@ public static class GameScene
 			ind.alpha = go.AddComponent<TweenAlphaUI>();
 			ind.alpha.from = 1; ind.alpha.to = 0;
 			ind.pos = go.AddComponent<TweenPositionUI>();
-			// Over order i / 2, where GainIndicators.init (which nothing calls) would put it.
-			float x = (i / 2 - 2) * 150;
-			ind.pos.from = new Vector2(x, 0);
-			ind.pos.to = new Vector2(x, 48);
-			At(go, x, 0);
 			ind.anim = go.AddComponent<TweenControllerUI>();
 		}
 	}

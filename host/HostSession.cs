@@ -62,11 +62,12 @@ public class HostSession
 		Vector3 p = ScreenPos(go);
 		EngineLoop.SetPointer(p, true);
 		EngineLoop.PointerDown(go);
-		EngineLoop.MouseDown(go);
+		bool mouse = Clickable(go);
+		if (mouse) EngineLoop.MouseDown(go);
 		Frames(1);
 		EngineLoop.SetPointer(p, false);
 		EngineLoop.PointerUp(go);
-		EngineLoop.MouseUp(go);
+		if (mouse) EngineLoop.MouseUp(go);
 		Frames(1);
 		return "";
 	}
@@ -78,7 +79,8 @@ public class HostSession
 		Vector3 from = ScreenPos(go), end = ScreenPos(to);
 		EngineLoop.SetPointer(from, true);
 		EngineLoop.PointerDown(go);
-		EngineLoop.MouseDown(go);
+		bool mouse = Clickable(go);
+		if (mouse) EngineLoop.MouseDown(go);
 		Frames(1);
 		for (int i = 1; i <= 6; i++)
 		{
@@ -87,9 +89,16 @@ public class HostSession
 		}
 		EngineLoop.SetPointer(end, false);
 		EngineLoop.PointerUp(go);
-		EngineLoop.MouseUp(go);
+		if (mouse) EngineLoop.MouseUp(go);
 		Frames(1);
 		return "";
+	}
+
+	// Unity sends OnMouseDown only through an enabled collider.
+	static bool Clickable(GameObject go)
+	{
+		BoxCollider2D c = go.GetComponent<BoxCollider2D>();
+		return c != null && c.enabled;
 	}
 
 	// World to screen through the orthographic camera's own ScreenToWorldPoint (a linear map).
@@ -99,7 +108,6 @@ public class HostSession
 		BoxCollider2D c = go.GetComponent<BoxCollider2D>();
 		if (c != null) w += (Vector3)(Vector2)c.offset;
 		Camera cam = CameraUI.camera;
-		if (cam == null) return Vector3.zero;
 		Vector3 o = cam.ScreenToWorldPoint(Vector3.zero), u = cam.ScreenToWorldPoint(new Vector3(1, 1, 0));
 		return new Vector3((w.x - o.x) / (u.x - o.x), (w.y - o.y) / (u.y - o.y), 0);
 	}

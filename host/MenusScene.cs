@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
-using H = Build;
 using UnityEngine.UI;
+using H = Build;
 using T = MenuButton2D.Types;
 
 // The "Menus" scene as the editor would hold it. Objects are woken in creation order, so parts
@@ -14,7 +14,7 @@ public static class MenusScene
 		Persistent();
 
 		Home();
-		Image2D music = Icon("MusicIcon", null), sound = Icon("SoundIcon", null);
+		Image2D music = Icon("MusicIcon"), sound = Icon("SoundIcon");
 		SettingsUI settings = Stage<SettingsUI>("SettingsUI", Background.BGTypes.Settings, new Component[] { music, sound },
 			B("Music", T.Music, "btn_music"), B("Sound", T.Sound, "btn_sound"), B("Policy", T.Policy, "btn_policy"), B("Back", T.Back, "btn_back"));
 		settings.musicIcon = music;
@@ -31,7 +31,6 @@ public static class MenusScene
 	{
 		GameManager gm = H.Go("GameManager").AddComponent<GameManager>();
 		gm.maxCustomers = new[] { 1, 4, 10, 20 };
-		gm.autoPopupGoodjob = gm.autoPopupBadjob = false;
 		PrefManager pm = H.Go("PrefManager").AddComponent<PrefManager>();
 		pm.currentMoney = new PlayerPreferenceTransaction { key = "currentMoney" };
 		pm.topDayPlayed = new PlayerPreference { key = "topDayPlayed" };
@@ -55,7 +54,7 @@ public static class MenusScene
 	static HomeUI Home()
 	{
 		// Parts first (their Awake runs before HomeUI's), the stage last, then parenting and wiring.
-		Image2D front = Icon("FrontBar", null), back = Icon("BackBar", null);
+		Image2D front = Icon("FrontBar"), back = Icon("BackBar");
 		HorizontalBar bar = H.Ui("HorizontalBar").AddComponent<HorizontalBar>();
 		bar.frontBar = front;
 		bar.backBar = back;
@@ -176,14 +175,14 @@ public static class MenusScene
 		return s;
 	}
 
-	static MenuButton2D B(string name, T type, string labelRes, Transform parent = null)
+	static MenuButton2D B(string name, T type, string labelRes)
 	{
-		return H.Button(name, type, null, parent, labelRes);
+		return H.Button(name, type, null, null, labelRes);
 	}
 
-	static Image2D Icon(string name, Transform parent)
+	static Image2D Icon(string name)
 	{
-		Image2D i = H.Ui(name, parent).AddComponent<Image2D>();
+		Image2D i = H.Ui(name).AddComponent<Image2D>();
 		i.GetComponent<Image>().sprite = H.Sprite();
 		return i;
 	}

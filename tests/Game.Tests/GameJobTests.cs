@@ -59,7 +59,7 @@ public class GameJobTests
 
 	static void Win(HostSession s)
 	{
-		while (GoalCounter.Instance.isGoalLeft()) ServeNext(s);
+		for (int i = 0; i < 40 && GoalCounter.Instance.isGoalLeft(); i++) ServeNext(s);
 		for (int i = 0; i < 400 && !Shown("GoodJobUI"); i++) s.Run("wait 0.5");
 		s.Play("wait 5");
 	}
@@ -90,9 +90,9 @@ public class GameJobTests
 		Application.LoadLevel("Game");
 		s.Play("wait 0.5");
 		Assert.Equal("Day 1", Get<Text>("DayTitle").text);
-		Assert.False(GameUI.Instance.isRunning());
+		Assert.True(ToonFader.Instance.isOpaque() && !GameUI.Instance.isRunning());
 		s.Play("wait 3");
-		Assert.False(Shown("DayMessage"));
+		Assert.True(ToonFader.Instance.isTransparent() && !Shown("DayMessage"));
 		Assert.True(GameUI.Instance.isRunning());
 		Assert.Equal("0/12", Get<Text>("GoalLabel").text);
 		Assert.StartsWith("1:5", Get<Text>("GameTimerLabel").text);
