@@ -37,6 +37,14 @@ public static class Build
 		return s;
 	}
 
+	// Pictures a player tells apart: screen shows their names.
+	public static Sprite[] Named(params string[] names)
+	{
+		Sprite[] s = Sprites(names.Length);
+		for (int i = 0; i < s.Length; i++) s[i].name = names[i];
+		return s;
+	}
+
 	public static RefAudioClip Clip(string name, float length = 0.5f)
 	{
 		return new RefAudioClip { name = name, length = length };

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Build;
@@ -185,8 +186,8 @@ public static class GameScene
 		p.dayLabel = day;
 		p.musicIcon = musicIcon;
 		p.soundIcon = soundIcon;
-		p.musicIcons = Sprites(2);
-		p.soundIcons = Sprites(2);
+		p.musicIcons = B.Named("music on", "music off");
+		p.soundIcons = B.Named("sound on", "sound off");
 	}
 
 	static TweenScaleUI Pulse(MenuButton2D b)
@@ -231,8 +232,11 @@ public static class GameScene
 			p.delay = i * 0.1f;
 			p.duration = 0.4f;
 		}
+		// [2] ends the sequence, so it is Home's (last to move): Shop and Ads are hidden on day 0.
+		(anims[2], anims[3]) = (anims[3], anims[2]);
 		TweenScaleUI popAds = Pulse(btns[1]), popShop = Pop(Img("GoodJobShopAlert", btns[2].transform).gameObject);
 		TutoArrow arrow = Arrow("GoodJobArrow", t);
+		At(arrow.gameObject, -200, -60);
 		Ask4RatePopup rate = Popup<Ask4RatePopup>("RatePopup", t, ("RateYes", T_Yes, "btn_yes"), ("RateNo", T_No, "btn_no"), ("RateNoAsk", MenuButton2D.Types.NoAsk, "btn_noask"));
 		AdsPopup ads = Popup<AdsPopup>("GoodJobAdsPopup", t, ("GoodJobAdsYes", MenuButton2D.Types.YesAds, "btn_yes"), ("GoodJobAdsNo", MenuButton2D.Types.NoAds, "btn_no"));
 		AdsPopup fail = Popup<AdsPopup>("GoodJobFailPopup", t, ("GoodJobFailOk", T_Ok, "btn_ok"));
@@ -244,9 +248,10 @@ public static class GameScene
 		g.resultCounter = x[4]; g.goalCounter = x[5]; g.scoreCounter = x[6]; g.nextItem = x[7];
 		g.resultIcon = resultIcon;
 		g.scoreIcon = scoreIcon;
-		g.sprites = Sprites(3);
+		g.sprites = B.Named("coins", "customers", "satisfaction");
 		g.stars = stars;
-		g.waitTween = f[0]; g.gainTween = f[1]; g.tipsTween = f[2]; g.totalTween = f[3]; g.diffTween = f[4];
+		// Gain's onChange writes every counter, so it updates after the others.
+		g.waitTween = f[0]; g.diffTween = f[1]; g.tipsTween = f[2]; g.totalTween = f[3]; g.gainTween = f[4];
 		g.buttonsAnim = anims;
 		g.shopBtn = btns[2];
 		g.popAdsBtn = popAds;
@@ -344,7 +349,7 @@ public static class GameScene
 		n.background = Background.BGTypes.Home;
 		n.label = label;
 		n.icon = icon;
-		n.sprites = Sprites(Item.TOTAL_ITEMS);
+		n.sprites = B.Named(Enumerable.Range(0, Item.TOTAL_ITEMS).Select(i => ((Item.Type)i).ToString()).ToArray());
 	}
 
 	// ---- HUD and gameplay
@@ -357,7 +362,7 @@ public static class GameScene
 		goal.label = Txt("GoalLabel", goal.transform);
 		goal.bar = Img("GoalBar", goal.transform);
 		goal.icon = Img("GoalIcon", goal.transform);
-		goal.sprites = Sprites(3);
+		goal.sprites = B.Named("coins", "customers", "satisfaction");
 		MoneyCounter money = At(B.Ui("MoneyCounter", t), 300, 210).AddComponent<MoneyCounter>();
 		money.credit = B.Add<MoneyCredit>("MoneyCredit", money.transform);
 		Txt("MoneyLabel", money.credit.transform, "0");

@@ -59,6 +59,7 @@ public class HostSession
 	{
 		GameObject go = Find(name);
 		if (go == null) return "no active object " + name;
+		if (Covered(go)) return name + " is behind a popup";
 		Vector3 p = ScreenPos(go);
 		EngineLoop.SetPointer(p, true);
 		EngineLoop.PointerDown(go);
@@ -76,6 +77,7 @@ public class HostSession
 	{
 		GameObject go = Find(name), to = Find(target);
 		if (go == null || to == null) return "no active object " + (go == null ? name : target);
+		if (Covered(go)) return name + " is behind a popup";
 		Vector3 from = ScreenPos(go), end = ScreenPos(to);
 		EngineLoop.SetPointer(from, true);
 		EngineLoop.PointerDown(go);
@@ -92,6 +94,13 @@ public class HostSession
 		if (mouse) EngineLoop.MouseUp(go);
 		Frames(1);
 		return "";
+	}
+
+	// An open popup's full-screen background takes the touches meant for anything but its buttons.
+	static bool Covered(GameObject go)
+	{
+		var open = EngineLoop.objects.Where(o => o != null && o.activeInHierarchy).Select(o => o.GetComponent<PopupPanel>()).Where(p => p != null).ToList();
+		return open.Count > 0 && !open.Any(p => p.gameObject == go || p.buttons.Any(b => b.gameObject == go));
 	}
 
 	// Unity sends OnMouseDown only through an enabled collider.
@@ -118,10 +127,13 @@ public class HostSession
 	{
 		StringBuilder sb = new StringBuilder();
 		var all = EngineLoop.objects.Where(o => o != null && o.activeInHierarchy).ToList();
+		// The play area shows only while GameUI does; the other stages cover it.
+		bool game = all.Any(x => x.GetComponent<GameUI>() != null);
 		foreach (GameObject o in all)
 		{
 			foreach (GameStage s in o.GetComponents<GameStage>()) sb.AppendLine("stage " + s.GetType().Name);
-			foreach (PopupPanel p in o.GetComponents<PopupPanel>()) sb.AppendLine("popup " + p.GetType().Name + " " + o.name);
+			foreach (PopupPanel p in o.GetComponents<PopupPanel>())
+				sb.AppendLine("popup " + p.GetType().Name + " " + o.name + (p is Ask4RatePopup r ? (r.selected ? " [x]" : " [ ]") + " don't ask again" : ""));
 		}
 		var labels = new HashSet<GameObject>(all.Select(o => o.GetComponent<MenuButton2D>()).Where(b => b != null && b.label != null).Select(b => b.label.gameObject));
 		foreach (GameObject o in all)
@@ -129,15 +141,28 @@ public class HostSession
 			MenuButton2D b = o.GetComponent<MenuButton2D>();
 			if (b != null)
 			{
-				sb.AppendLine("button " + o.name + (b.label != null && b.label.text != "" ? " \"" + b.label.text + "\"" : "") + (b.activated ? " active" : " inactive"));
+				sb.AppendLine("button " + o.name + (b.label != null && b.label.text != "" ? " \"" + b.label.text + "\"" : "") + (b.activated ? " active" : " inactive") + (Covered(o) ? " covered" : ""));
 				continue;
 			}
+			GoodJobStars st = o.GetComponent<GoodJobStars>();
+			if (st != null) sb.AppendLine("stars " + st.stars.Count(x => x.transform.localScale.x > 0.5f) + "/" + st.stars.Length);
+			ShopItem si = o.GetComponent<ShopItem>();
+			if (si != null)
+				sb.AppendLine("item " + o.name + (si.lockIcon.gameObject.activeSelf ? " locked" : " level " + Mathf.RoundToInt(si.levelBar.fillAmount * 4)) + (si.button.interactable ? " active" : " inactive") + (Covered(o) ? " covered" : ""));
+			if (o.GetComponent<TutoArrow>() != null)
+				sb.AppendLine("arrow pointing at " + all.Where(x => x.GetComponent<Button>() != null || game && x.GetComponent<BoxCollider2D>() != null)
+					.OrderBy(x => Vector2.Distance(x.transform.position, o.transform.position)).First().name);
+			Image im = o.GetComponent<Image>();
+			if (im != null && im.sprite != null && im.sprite.name != null) sb.AppendLine("image " + o.name + ": " + im.sprite.name);
 			Text t = o.GetComponent<Text>();
 			if (t != null && !string.IsNullOrEmpty(t.text) && !labels.Contains(o))
 				sb.AppendLine("text " + o.name + ": " + t.text);
 		}
-		foreach (GameObject o in all)
+		if (game) sb.AppendLine("shelves: " + string.Join(" ", all.Select(x => x.GetComponent<BaseItem>()).Where(x => x != null && !x.lockIcon.activeSelf).Select(x => x.type)));
+		foreach (GameObject o in game ? all : new List<GameObject>())
 		{
+			Buddy bu = o.GetComponent<Buddy>();
+			if (bu != null) sb.AppendLine("customer " + o.name + (bu.isMovingIn() ? " walking in" : ""));
 			Order order = o.GetComponent<Order>();
 			if (order != null && order.visible)
 				sb.AppendLine("order " + o.name + " " + new[] { "fixed", "free", "constrained" }[order.type] + ": " + Types(order.type == Order.ORDER_FREE ? null : order.types));

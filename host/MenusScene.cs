@@ -19,8 +19,8 @@ public static class MenusScene
 			B("Music", T.Music, "btn_music"), B("Sound", T.Sound, "btn_sound"), B("Policy", T.Policy, "btn_policy"), B("Back", T.Back, "btn_back"));
 		settings.musicIcon = music;
 		settings.soundIcon = sound;
-		settings.musicSprites = H.Sprites(2);
-		settings.soundSprites = H.Sprites(2);
+		settings.musicSprites = H.Named("music on", "music off");
+		settings.soundSprites = H.Named("sound on", "sound off");
 		Stage<QuitUI>("QuitUI", Background.BGTypes.Quit, new Component[] { H.Label("QuitText", null, "Do you really want to quit?") },
 			B("Yes", T.Yes, "btn_yes"), B("No", T.No, "btn_no"), B("OtherGames", T.OtherGames, "btn_othergames"));
 		LevelSelector();
@@ -110,7 +110,7 @@ public static class MenusScene
 		home.halloweenToile = H.Ui("HalloweenToile", home.transform);
 		home.socialPopup = social;
 		home.socialIcon = socialIcon;
-		home.socialSprites = H.Sprites(2);
+		home.socialSprites = H.Named("signed in", "signed out");
 		home.showPinup = true;
 		home.buttons = new MenuButton2D[] { play, more, opts[0], opts[1], opts[2], opts[3], opts[4], opts[5] };
 		foreach (Component c in new Component[] { bar, logo, pinup, play, more, options, social }) c.transform.SetParent(home.transform);

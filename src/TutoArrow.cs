@@ -30,6 +30,8 @@ public class TutoArrow : MonoBehaviour {
 
 
 	public void show() {
+		// A hide still fading would otherwise end this show.
+		tweenAlpha.onFinish -= onHideFinish;
 		visible = true;
 
 		tweenAlpha.setToStart();

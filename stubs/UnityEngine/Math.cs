@@ -49,19 +49,10 @@ namespace UnityEngine
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-		public static Quaternion Euler(float x, float y, float z)
+		public static Quaternion Euler(Vector3 e)
 		{
 			Quaternion Axis(float d, int i) { float h = d * (float)Math.PI / 360, s = (float)Math.Sin(h); return new Quaternion(i == 0 ? s : 0, i == 1 ? s : 0, i == 2 ? s : 0, (float)Math.Cos(h)); }
-			return Axis(y, 1) * Axis(x, 0) * Axis(z, 2);
-		}
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float D(double r) { var d = (float)(r * 180 / Math.PI); return d < 0 ? d + 360 : d; }
-				return new Vector3(D(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))), D(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))), D(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
-			}
+			return Axis(e.y, 1) * Axis(e.x, 0) * Axis(e.z, 2);
 		}
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -97,8 +88,8 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; }
+		public Vector3 center { get; }
+		public Vector3 size { get; }
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 	}
 
@@ -109,7 +100,6 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
@@ -124,19 +114,17 @@ namespace UnityEngine
 	public struct GradientColorKey
 	{
 		public Color color; public float time;
-		public GradientColorKey(Color col, float time) { color = col; this.time = time; }
 	}
 
 	public struct GradientAlphaKey
 	{
 		public float alpha, time;
-		public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
 	}
 
 	public class Gradient
 	{
-		GradientColorKey[] colors = { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.white, 1) };
-		GradientAlphaKey[] alphas = { new GradientAlphaKey(1, 0), new GradientAlphaKey(1, 1) };
+		GradientColorKey[] colors = { new GradientColorKey { color = Color.white } };
+		GradientAlphaKey[] alphas = { new GradientAlphaKey { alpha = 1 } };
 		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) { colors = (GradientColorKey[])colorKeys.Clone(); alphas = (GradientAlphaKey[])alphaKeys.Clone(); }
 		public Color Evaluate(float time)
 		{

@@ -4,8 +4,8 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-	public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
+	public enum ShadowCastingMode { Off }
+	public enum ReflectionProbeUsage { Off }
 }
 
 namespace UnityEngine
@@ -14,10 +14,10 @@ namespace UnityEngine
 	{
 		public Material sharedMaterial { get; set; }
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-		public bool receiveShadows { get; set; } = true;
-		public bool useLightProbes { get; set; } = true;
-		public ReflectionProbeUsage reflectionProbeUsage { get; set; } = ReflectionProbeUsage.BlendProbes;
+		public ShadowCastingMode shadowCastingMode { get; set; }
+		public bool receiveShadows { get; set; }
+		public bool useLightProbes { get; set; }
+		public ReflectionProbeUsage reflectionProbeUsage { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingLayerID { get; set; }
 		public int sortingOrder { get; set; }
@@ -66,8 +66,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 	public sealed class Texture2D : Texture
 	{

@@ -1,7 +1,7 @@
 // Plain stand-in of Unity's API: uGUI components (data holders), UnityEvent, CanvasGroup, text enums.
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperRight, MiddleLeft, MiddleRight, LowerLeft, LowerRight }
 	public enum HorizontalWrapMode { Wrap, Overflow }
 	public sealed class CanvasGroup : Behaviour { public float alpha { get; set; } = 1; }
 }

@@ -80,6 +80,8 @@ public class GameJobTests
 		Assert.True(Shown("GoodJobUI"));
 		Assert.Equal("Training completed!", Get<Text>("GoodJobSubtitle").text);
 		Assert.Contains("topDayPlayed=1", Saved());
+		s.Play("wait 5");
+		Assert.True(Get<MenuButton2D>("GoodJobContinue").activated);
 	}
 
 	[Fact]
@@ -218,7 +220,8 @@ public class GameJobTests
 		Assert.Equal(gain.ToString(), Get<Text>("GoodJobTotal").text);
 		Assert.Contains("topDayPlayed=2", Saved());
 		Assert.True(PrefManager.Instance.daysMaxStars[1] >= 1);
-		Assert.True(Shown("GoodJobArrow") && Get<MenuButton2D>("GoodJobShop").activated && !Get<MenuButton2D>("GoodJobContinue").activated);
+		Assert.True(Get<MenuButton2D>("GoodJobShop").activated && !Get<MenuButton2D>("GoodJobContinue").activated);
+		Assert.Contains("arrow pointing at GoodJobShop", s.Run("screen"));
 		s.Play("tap GoodJobShop;wait 3;tap ShopBase02;wait 2;tap ShopBack;wait 3");
 		Assert.Equal(1, PrefManager.Instance.itemsLevel[(int)I.Base02]);
 		Assert.Equal(System.Math.Max(gain, 100) - 100, PrefManager.Instance.totalMoney);
@@ -239,11 +242,14 @@ public class GameJobTests
 		ServeNext(s);
 		Win(s);
 		Assert.True(Shown("RatePopup"));
+		Assert.Equal("GoodJobContinue is behind a popup", s.Run("tap GoodJobContinue"));
 		s.Play("tap RateNo;wait 1");
+		GameManager.gameMoney += 300;
 		int banked = PrefManager.Instance.totalMoney, gain = GameManager.gameGain;
 		s.Play("ads ready;tap GoodJobAds;wait 1;tap GoodJobAdsYes;wait 2");
 		Assert.Equal(banked + gain, PrefManager.Instance.totalMoney);
 		Assert.Equal(2 * gain, GameManager.gameGain);
+		Assert.Equal((2 * gain).ToString(), Get<Text>("GoodJobTotal").text);
 		Assert.False(Get<MenuButton2D>("GoodJobAds").activated);
 		s.Play("tap GoodJobContinue;wait 3");
 		Assert.True(Shown("EndGameUI"));

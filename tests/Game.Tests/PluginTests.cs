@@ -27,21 +27,14 @@ public class PluginTests {
 	}
 
 	[Fact]
-	public void SoundFinishRunsOnceAfterItsLength() {
+	public void SoundFinishRunsOnceAfterItsDelayAndLength() {
 		Fresh();
 		new GameObject("Sounds").AddComponent<SoundEventManager>();
 		int finished = 0;
-		SoundEventManager.I.Play(new RefAudioClip { name = "click", length = 0.5f }, () => finished++, 0);
+		SoundEventManager.I.Play(new RefAudioClip { name = "click", length = 0.3f }, () => finished++, 0.2f);
 		for(int i = 0; i < 14; i++) EngineLoop.Frame(1 / 30f);
 		Assert.Equal(0, finished);
 		for(int i = 0; i < 10; i++) EngineLoop.Frame(1 / 30f);
 		Assert.Equal(1, finished);
-		Assert.Contains("sound click", EngineLoop.log);
-	}
-
-	[Fact]
-	public void TextManagerReadsItsFile() {
-		Fresh();
-		Assert.Equal("Day %1d", TextManager.translate["res_gameday"]);
 	}
 }

@@ -32,10 +32,14 @@ public class SlipTests
 	[Fact]
 	public void WinningKeepsTheDaysBestStars()
 	{
-		HostSession s = Day("daysMaxStars.3=3\n");
+		HostSession s = Day("daysMaxStars.3=3\nshopTutoPassed=1\n");
 		EndDay(s, GameManager.starGoal1, true);
 		Assert.True(GoodJobUI.Instance.visible);
 		Assert.Contains("daysMaxStars.3=3", Saved());
+		// On a money day, doubling by video runs the result counter on to twice the gain less the goal.
+		int score = 2 * GameManager.gameGain - GameManager.goal;
+		s.Play("tap GoodJobAds;wait 1;tap GoodJobAdsYes;wait 2");
+		Assert.Equal(score.ToString(), UnityEngine.Object.FindObjectOfType<GoodJobUI>().scoreCounter.text);
 	}
 
 	[Fact]

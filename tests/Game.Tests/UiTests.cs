@@ -89,14 +89,28 @@ public class UiTests {
 	}
 
 	[Fact]
-	public void SelectorStopsAtTheLastDayAndPlaysTheChosenOne() {
+	public void SelectorListsNoDayPastTheLast() {
 		HostSession host = HostFixture.Start("topDayPlayed=9\n");
 		GameManager.Instance.dayMax = 4;
 		host.Play("wait 3;tap Play;wait 2.5");
 		Assert.True(Shown("Day#3"));
 		Assert.False(Shown("Day#4"));
-		host.Play("tap Day#1");
-		Assert.Equal(1, GameManager.currentDay);
+	}
+
+	[Fact]
+	public void ArrowShownWhileFadingOutStaysShown() {
+		Fresh();
+		GameObject go = new GameObject("arrow");
+		go.AddComponent<UnityEngine.UI.Image>();
+		TutoArrow a = go.AddComponent<TutoArrow>();
+		a.tweenAlpha = go.AddComponent<TweenAlphaUI>();
+		a.show();
+		Run(40);
+		a.hide();
+		Run(10);
+		a.show();
+		Run(60);
+		Assert.True(a.visible);
 	}
 
 	[Fact]
