@@ -180,11 +180,13 @@ public class GameJobTests
 		Order o = Ready(s);
 		int before = GoalCounter.Instance.satisfaction;
 		for (int i = 0; i < 100 && o.activated; i++) s.Run("wait 0.5");
-		Assert.Equal(before - 10, GoalCounter.Instance.satisfaction);
+		// Another order may run out in the same half second.
+		int fall = before - GoalCounter.Instance.satisfaction;
+		Assert.True(fall > 0 && fall % 10 == 0);
 		Assert.False(GameUI.Instance.noCustomerOut);
-		s.Play("wait 3");
-		Assert.False(o.visible);
 		Assert.True(Logged("sound orderWrong"));
+		for (int i = 0; i < 300 && !BuddyManager.Instance.buddies[o.orderId].available; i++) s.Frames(1);
+		Assert.True(BuddyManager.Instance.buddies[o.orderId].available);
 	}
 
 	[Fact]
