@@ -1,3 +1,4 @@
+// Part of the host, a stand-in that plays Unity's part for the game (scenes, frames, input); not the game's code.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -1,3 +1,4 @@
+// Part of the host, a stand-in that plays Unity's part for the game (scenes, frames, input); not the game's code.
 using System;
 
 // The console host: reads commands, one a line, until the input ends or the game quits.

@@ -185,8 +185,10 @@ public class GameJobTests
 		Assert.True(fall > 0 && fall % 10 == 0);
 		Assert.False(GameUI.Instance.noCustomerOut);
 		Assert.True(Logged("sound orderWrong"));
-		for (int i = 0; i < 300 && !BuddyManager.Instance.buddies[o.orderId].available; i++) s.Frames(1);
-		Assert.True(BuddyManager.Instance.buddies[o.orderId].available);
+		// Once gone the customer is hidden, even if a new one is sent to the slot at once.
+		Buddy b = BuddyManager.Instance.buddies[o.orderId];
+		for (int i = 0; i < 300 && b.gameObject.activeSelf; i++) s.Frames(1);
+		Assert.False(b.gameObject.activeSelf);
 	}
 
 	[Fact]
