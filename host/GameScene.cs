@@ -44,9 +44,9 @@ public static class GameScene
 
 	static SpriteUI Spr(string name, Transform parent, float w, float h, float x = 0, float y = 0)
 	{
-		GameObject go = At(B.Go(name, parent), x, y);
-		go.AddComponent<SpriteRenderer>().sprite = Pic(w, h);
-		return go.AddComponent<SpriteUI>();
+		SpriteUI s = B.SpriteUi(name, parent, w, h);
+		At(s.gameObject, x, y);
+		return s;
 	}
 
 	static GameObject At(GameObject go, float x, float y)
@@ -63,7 +63,7 @@ public static class GameScene
 	static Image Img(string name, Transform parent)
 	{
 		Image i = B.Add<Image>(name, parent);
-		i.sprite = Pic();
+		i.sprite = B.Sprite();
 		return i;
 	}
 
@@ -152,7 +152,7 @@ public static class GameScene
 	static TutoArrow Arrow(string name, Transform parent)
 	{
 		GameObject go = B.Ui(name, parent);
-		go.AddComponent<Image>().sprite = Pic(40, 60);
+		go.AddComponent<Image>().sprite = B.Sprite(40, 60);
 		TutoArrow a = go.AddComponent<TutoArrow>();
 		a.tweenAlpha = go.AddComponent<TweenAlphaUI>();
 		return a;
@@ -212,7 +212,7 @@ public static class GameScene
 		for (int i = 0; i < 3; i++)
 		{
 			stars.stars[i] = Pop(At(B.Ui("Star" + i, stars.transform), (i - 1) * 80, 60));
-			stars.stars[i].gameObject.AddComponent<Image>().sprite = Pic();
+			stars.stars[i].gameObject.AddComponent<Image>().sprite = B.Sprite();
 			stars.stars[i].delay = i * 0.3f;
 			stars.stars[i].duration = 0.4f;
 		}
@@ -307,7 +307,7 @@ public static class GameScene
 		{
 			string n = "Shop" + (Item.Type)i;
 			GameObject go = At(B.Ui(n, items.transform), -300 + i / 3 * 120, 100 - i % 3 * 120);
-			go.AddComponent<Image>().sprite = Pic();
+			go.AddComponent<Image>().sprite = B.Sprite();
 			ShopItem it = items.items[i] = go.AddComponent<ShopItem>();
 			it.item = (Item.Type)i;
 			it.button = go.AddComponent<Button>();
@@ -393,7 +393,7 @@ public static class GameScene
 		for (int i = 0; i < Item.TOTAL_ITEMS; i++)
 		{
 			GameObject go = At(B.Go("Shelf" + (Item.Type)i, m.transform), -370 + i / 3 * 45, -80 - i % 3 * 60);
-			go.AddComponent<SpriteRenderer>().sprite = Pic(40, 50);
+			go.AddComponent<SpriteRenderer>().sprite = B.Sprite(40, 50);
 			Box(go, 40, 50);
 			BaseItem b = m.baseItems[i] = go.AddComponent<BaseItem>();
 			b.type = (Item.Type)i;
@@ -405,7 +405,7 @@ public static class GameScene
 	{
 		BuddyManager m = B.Add<BuddyManager>("BuddyManager", null, false);
 		m.transform.localPosition = new Vector3(0, 60, 0);
-		m.looks = Sprites(4);
+		m.looks = B.Sprites(4);
 		m.buddies = new Buddy[OrderManager.TOTAL_ORDERS];
 		for (int i = 0; i < m.buddies.Length; i++)
 		{
@@ -432,7 +432,7 @@ public static class GameScene
 		{
 			// The bubble lives beside the order: it shows while the order itself is still hidden.
 			GameObject bg = B.Ui("Bubble" + i, m.transform);
-			bg.AddComponent<SpriteRenderer>().sprite = Pic(120, 140);
+			bg.AddComponent<SpriteRenderer>().sprite = B.Sprite(120, 140);
 			TweenControllerUI bgc = bg.AddComponent<TweenControllerUI>();
 			bgc.automaticController = false;
 			bgc.animations = new[] { B.Group("show", Pop(bg)), B.Group("flash", ColorTween(bg, new Color(1, 0.3f, 0.3f), Color.white)) };
@@ -458,14 +458,14 @@ public static class GameScene
 			o.timer.anim = ColorTween(bar.gameObject, new Color(1, 1, 1, 0), Color.white);
 			GameObject sm = At(B.Go("OrderSmiley" + i, go.transform), 40, 60);
 			o.smiley = sm.AddComponent<OrderSmiley>();
-			o.smiley.smileys = Sprites(6);
+			o.smiley.smileys = B.Sprites(6);
 			(o.smiley.sprite = sm.AddComponent<SpriteRenderer>()).sprite = o.smiley.smileys[0];
 			o.smiley.anim = ColorTween(sm, new Color(1, 1, 1, 0), Color.white);
 			GameObject res = B.Go("OrderResult" + i, go.transform);
 			o.result = res.AddComponent<OrderResult>();
 			o.result.sprite = res.AddComponent<SpriteRenderer>();
-			o.result.validate = Pic();
-			o.result.unvalidate = Pic();
+			o.result.validate = B.Sprite();
+			o.result.unvalidate = B.Sprite();
 			o.result.anim = res.AddComponent<TweenControllerUI>();
 			o.result.anim.automaticController = false;
 			TweenScaleUI rs = Pop(res);
@@ -504,7 +504,7 @@ public static class GameScene
 	static GameObject Trash()
 	{
 		GameObject go = At(B.Go("Trash"), 360, -190);
-		go.AddComponent<SpriteRenderer>().sprite = Pic(70, 80);
+		go.AddComponent<SpriteRenderer>().sprite = B.Sprite(70, 80);
 		Box(go, 70, 80);
 		return go;
 	}
@@ -539,26 +539,13 @@ public static class GameScene
 			ind.label = B.Label("IndicatorLabel" + i, go.transform);
 			ind.labelOutline = ind.label.gameObject.AddComponent<Outline>();
 			ind.icon = B.Add<Image2D>("IndicatorIcon" + i, go.transform);
-			ind.icon.GetComponent<Image>().sprite = Pic(24, 24);
+			ind.icon.GetComponent<Image>().sprite = B.Sprite(24, 24);
 			ind.iconOutline = ind.icon.gameObject.AddComponent<Outline>();
-			ind.sprites = Sprites(2);
+			ind.sprites = B.Sprites(2);
 			ind.alpha = go.AddComponent<TweenAlphaUI>();
 			ind.alpha.from = 1; ind.alpha.to = 0;
 			ind.pos = go.AddComponent<TweenPositionUI>();
 			ind.anim = go.AddComponent<TweenControllerUI>();
 		}
-	}
-
-	// Sprites of the given size in world units (one pixel a unit, as the camera shows them).
-	static Sprite Pic(float w = 100, float h = 100)
-	{
-		return Sprite.Create(B.Texture((int)w, (int)h), new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f), 1);
-	}
-
-	static Sprite[] Sprites(int n)
-	{
-		Sprite[] s = new Sprite[n];
-		for (int i = 0; i < n; i++) s[i] = Pic();
-		return s;
 	}
 }

@@ -58,23 +58,16 @@ public class HostSession
 
 	string Tap(string name)
 	{
-		GameObject go = Find(name);
-		if (go == null) return "no active object " + name;
-		if (Covered(go)) return name + " is behind a popup";
-		Vector3 p = ScreenPos(go);
-		EngineLoop.SetPointer(p, true);
-		EngineLoop.PointerDown(go);
-		bool mouse = Clickable(go);
-		if (mouse) EngineLoop.MouseDown(go);
-		Frames(1);
-		EngineLoop.SetPointer(p, false);
-		EngineLoop.PointerUp(go);
-		if (mouse) EngineLoop.MouseUp(go);
-		Frames(1);
-		return "";
+		return Press(name, name, 0);
 	}
 
 	string Drag(string name, string target)
+	{
+		return Press(name, target, 6);
+	}
+
+	// Presses on NAME, moves the pointer to TARGET over the given frames and releases there.
+	string Press(string name, string target, int moves)
 	{
 		GameObject go = Find(name), to = Find(target);
 		if (go == null || to == null) return "no active object " + (go == null ? name : target);
@@ -85,9 +78,9 @@ public class HostSession
 		bool mouse = Clickable(go);
 		if (mouse) EngineLoop.MouseDown(go);
 		Frames(1);
-		for (int i = 1; i <= 6; i++)
+		for (int i = 1; i <= moves; i++)
 		{
-			EngineLoop.SetPointer(from + (end - from) * (i / 6f), true);
+			EngineLoop.SetPointer(from + (end - from) * ((float)i / moves), true);
 			Frames(1);
 		}
 		EngineLoop.SetPointer(end, false);
