@@ -395,6 +395,8 @@ public static class GameScene
 			GameObject go = At(B.Go("Shelf" + (Item.Type)i, m.transform), -370 + i / 3 * 45, -80 - i % 3 * 60);
 			go.AddComponent<SpriteRenderer>().sprite = B.Sprite(40, 50);
 			Box(go, 40, 50);
+			// Held off in the scene until the day's start activates the shelves.
+			go.GetComponent<BoxCollider2D>().enabled = false;
 			BaseItem b = m.baseItems[i] = go.AddComponent<BaseItem>();
 			b.type = (Item.Type)i;
 			b.lockIcon = Spr("ShelfLock" + (Item.Type)i, go.transform, 20, 20).gameObject;

@@ -375,6 +375,7 @@ public class GameUI : GameStage
         CraftingCake.Instance.setActivated(false);
         DragSystemUI.Instance.cancelDrag();
         deactivate();
+        ShowCaseManager.Instance.setActivated(false);
         paused = true;
         BuddyManager.Instance.pauseBuddies();
         OrderManager.Instance.pauseOrders();
@@ -400,6 +401,7 @@ public class GameUI : GameStage
         paused = false;
         activate();
         CraftingCake.Instance.setActivated(true);
+        ShowCaseManager.Instance.setActivated(true);
         BuddyManager.Instance.resumeBuddies();
         OrderManager.Instance.resumeOrders();
 
@@ -513,7 +515,7 @@ public class GameUI : GameStage
             int superStars = 0;
             for (int i = 0; i < GameManager.Instance.dayMax; i++)
             {
-                if (PrefManager.Instance.daysMaxStars[i] == 3)
+                if (PrefManager.Instance.daysMaxStars[i] == 3 || (i == GameManager.currentDay && MoneyCounter.Instance.getStars() == 3))
                 {
                     superStars++;
                 }

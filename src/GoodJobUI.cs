@@ -398,6 +398,7 @@ public class GoodJobUI : GameStage
 		if( GameManager.Instance.gameType == GameManager.GameType.Money ) {
 			diffTween.from = GameManager.gameGain - GameManager.goal;
 			diffTween.to = GameManager.gameGain*2 - GameManager.goal;
+			GameManager.gameScore = GameManager.gameGain*2;
 			diffTween.playForward();
 		}
 

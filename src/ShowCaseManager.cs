@@ -42,10 +42,17 @@ public class ShowCaseManager : MonoBehaviour
 		setActivated(false);
 	}
 	
+	/// <summary>
+	/// Switches the slots and their cakes together; switched on, empty slots take drops and only
+	/// filled cakes can be dragged, as when leaving drop mode.
+	/// </summary>
 	public void setActivated(bool active)
 	{
 		foreach(ShowCase showcase in showcases)
-			showcase.setActivated(active);
+		{
+			showcase.setActivated(active && showcase.cupcake.isEmpty());
+			showcase.cupcake.setActivated(active && !showcase.cupcake.isEmpty());
+		}
 	}
 
 	public void setCupcake(int id, List<Item.Type> types)
@@ -145,7 +152,7 @@ public class ShowCaseManager : MonoBehaviour
 		{
 			int id = Random.Range(0, showcases.Length);
 			if(!showcases[id].cupcake.isEmpty())
-				return showcases[id].cupcake.types;
+				return new List<Item.Type>(showcases[id].cupcake.types);
 
 			loop++;
 		}

@@ -145,6 +145,7 @@ public class TutoManager : MonoBehaviour
 	{
 		if (_step == Step.End) return;
 		arrow.hide();
+		_back = null;
 		_step++;
 	}
 

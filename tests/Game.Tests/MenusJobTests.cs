@@ -87,7 +87,7 @@ public class MenusJobTests
 		Assert.True(Logged("showMoreGames") && Logged("submitAchievement moreGames"));
 		Assert.True(Logged("Clicked"));
 		Assert.True(Logged("showFacebook FACEBOOK_PAGE_ID"));
-		Assert.Contains(EngineLoop.log, l => l.StartsWith("share I'm baking cupcakes in Cupcake Bakery!"));
+		Assert.Contains(EngineLoop.log, l => l.StartsWith("share I'm baking cupcakes in the cupcake game!"));
 		Assert.True(Logged("OpenURL http://m.newsletter.example/redir.aspx?quid=nl&os=Android&source=Cupcakes"));
 	}
 
@@ -109,9 +109,15 @@ public class MenusJobTests
 		Assert.Equal(2, GameManager.currentDay);
 		Assert.NotNull(GameUI.Instance);
 
-		s = Start("topDayPlayed=2\n");
+		s = Start("topDayPlayed=2\ncurrentMoney=500\ndaysMaxStars.1=2\nitemsLevel.9=2\nshopTutoPassed=1\ncupcakesBaked=7\n");
+		ItemsManager.itemsLevel[(int)Item.Type.Cream01] = 2;
 		s.Play("wait 3;tap Play;wait 2.5;tap ResetGame;wait 1;tap ResetYes;wait 1");
-		Assert.Equal(0, PrefManager.Instance.maxPlayedDay);
+		PrefManager pm = PrefManager.Instance;
+		Assert.Equal(new[] { 0, 0, 0, -1, 0 }, new[] { pm.totalMoney, pm.maxPlayedDay, pm.getDayStars(1), pm.getItemLevel(Item.Type.Cream01), pm.cupcakesBaked.val });
+		Assert.False(pm.shopTutoPassed.val);
+		// The shop reads the in-memory levels too.
+		Assert.Equal(-1, ItemsManager.itemsLevel[(int)Item.Type.Cream01]);
+		Assert.Equal(0, ItemsManager.itemsLevel[(int)Item.Type.Base02]);
 		Assert.Null(Get<MenuButton2D>("Day#1"));
 		s.Play("tap LevelBack;wait 2.5");
 		Assert.True(Get<HomeUI>("HomeUI").visible && Active("Play"));

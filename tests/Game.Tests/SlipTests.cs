@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using static HostFixture;
 
-// The slips of issue 7 that gave wrong results, each played through the host.
+// The slips of issues 7 and 10 that gave wrong results, each played through the host.
 public class SlipTests
 {
 	// Day 3 is a money day with no new item; the level selector loads it the same way.
@@ -40,6 +41,56 @@ public class SlipTests
 		int score = 2 * GameManager.gameGain - GameManager.goal;
 		s.Play("tap GoodJobAds;wait 1;tap GoodJobAdsYes;wait 2");
 		Assert.Equal(score.ToString(), UnityEngine.Object.FindObjectOfType<GoodJobUI>().scoreCounter.text);
+		Assert.Equal(GameManager.gameGain, GameManager.gameScore);
+	}
+
+	[Fact]
+	public void AFirstThreeStarWinCountsAsASuperStar()
+	{
+		HostSession s = Day();
+		EndDay(s, GameManager.starGoal3, true);
+		Assert.Contains("superStars=1", Saved());
+	}
+
+	[Fact]
+	public void ShelvesTakeNoDragBeforeTheDayStarts()
+	{
+		HostSession s = Start("topDayPlayed=3\n");
+		s.Play("wait 0.1");
+		GameManager.currentDay = 2;
+		EngineLoop.LoadScene("Game");
+		s.Play("wait 1;drag ShelfBase03 CraftingCake");
+		Assert.True(NewItemUI.Instance.visible);
+		Assert.True(CraftingCake.Instance.isEmpty());
+	}
+
+	[Fact]
+	public void PausedShowcaseCakeIsNotServed_ResumedItIs()
+	{
+		HostSession s = Start();
+		s.Play("wait 0.1");
+		OrderGenerator.setOrderTypes(100, 100);
+		GameManager.currentDay = 3;
+		EngineLoop.LoadScene("Game");
+		Order o = null;
+		for (int i = 0; i < 60 && o == null; i++, s.Run("wait 0.5"))
+			o = OrderManager.Instance.orders.FirstOrDefault(x => x.activated);
+		foreach (Item.Type t in o.types.ToList()) s.Run("drag Shelf" + t + " Crafting");
+		string serve = ";drag ShowcaseCake0 " + o.name;
+		s.Play("drag CraftingCake Vitrine#0;tap Pause;wait 2" + serve);
+		Assert.False(ShowCaseManager.Instance.isEmpty());
+		s.Play("tap PauseContinue;wait 2" + serve);
+		Assert.True(ShowCaseManager.Instance.isEmpty());
+	}
+
+	[Fact]
+	public void AnOrderFromTheShowcaseKeepsItsCupcake()
+	{
+		Day();
+		ShowCaseManager.Instance.setCupcake(0, new List<Item.Type> { Item.Type.Base02, Item.Type.Cake01 });
+		List<Item.Type> order = ShowCaseManager.Instance.getRandomSlot();
+		ShowCaseManager.Instance.clearSlot(0);
+		Assert.Equal(2, order.Count);
 	}
 
 	[Fact]

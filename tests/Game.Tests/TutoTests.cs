@@ -20,4 +20,16 @@ public class TutoTests
 		Assert.True(CraftingCake.Instance.isEmpty());
 		Assert.Equal(HostSession.Find("Order#1").transform.position, arrow.position);
 	}
+
+	// Issue 10.1: once the order the arrow would go back to is served, trashing no longer points there.
+	[Fact]
+	public void ServedOrderIsNoLongerPointedBackTo()
+	{
+		HostSession s = Start();
+		s.Play("wait 3;tap Play;wait 8;drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag ShelfFrosting01 Crafting;"
+			+ "drag CraftingCake Order#0;wait 10;drag ShelfBase02 Crafting;drag CraftingCake Order#1;"
+			+ "drag ShelfCake01 Crafting;drag CraftingCake Order#1;wait 10;drag ShelfBase02 Crafting;drag CraftingCake Trash");
+		Assert.True(CraftingCake.Instance.isEmpty());
+		Assert.Equal(HostSession.Find("Vitrine#0").transform.position, TutoManager.Instance.arrow.transform.position);
+	}
 }

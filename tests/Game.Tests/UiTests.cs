@@ -114,20 +114,6 @@ public class UiTests {
 	}
 
 	[Fact]
-	public void ResetPutsAllProgressBack() {
-		HostSession host = HostFixture.Start("topDayPlayed=3\ncurrentMoney=500\ndaysMaxStars.1=2\nitemsLevel.9=2\nshopTutoPassed=1\ncupcakesBaked=7\n");
-		ItemsManager.itemsLevel[(int)Item.Type.Cream01] = 2;
-		host.Play("wait 3;tap Play;wait 2.5");
-		host.Play("tap ResetGame;wait 1;tap ResetYes;wait 1");
-		PrefManager pm = PrefManager.Instance;
-		Assert.Equal(new[] { 0, 0, 0, -1, 0 }, new[] { pm.totalMoney, pm.maxPlayedDay, pm.getDayStars(1), pm.getItemLevel(Item.Type.Cream01), pm.cupcakesBaked.val });
-		Assert.False(pm.shopTutoPassed.val);
-		// The shop reads the in-memory levels too.
-		Assert.Equal(-1, ItemsManager.itemsLevel[(int)Item.Type.Cream01]);
-		Assert.Equal(0, ItemsManager.itemsLevel[(int)Item.Type.Base02]);
-	}
-
-	[Fact]
 	public void ClearDatasOnStartResetsInAwake() {
 		Fresh();
 		new PlayerPreference { key = "topDayPlayed" }.val = 5;
