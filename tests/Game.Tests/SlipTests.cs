@@ -7,11 +7,13 @@ using static HostFixture;
 // The slips of issues 7 and 10 that gave wrong results, each played through the host.
 public class SlipTests
 {
-	// Day 3 is a money day with no new item; the level selector loads it the same way.
-	static HostSession Day(string prefs = null)
+	// Day 3 is a money day with no new item; the level selector loads it the same way. With
+	// fixedOrders every order asks for a set cupcake.
+	static HostSession Day(string prefs = null, bool fixedOrders = false)
 	{
 		HostSession s = Start(prefs);
 		s.Play("wait 0.1");
+		if (fixedOrders) OrderGenerator.setOrderTypes(100, 100);
 		GameManager.currentDay = 3;
 		EngineLoop.LoadScene("Game");
 		s.Play("wait 6");
@@ -67,11 +69,7 @@ public class SlipTests
 	[Fact]
 	public void PausedShowcaseCakeIsNotServed_ResumedItIs()
 	{
-		HostSession s = Start();
-		s.Play("wait 0.1");
-		OrderGenerator.setOrderTypes(100, 100);
-		GameManager.currentDay = 3;
-		EngineLoop.LoadScene("Game");
+		HostSession s = Day(fixedOrders: true);
 		Order o = null;
 		for (int i = 0; i < 60 && o == null; i++, s.Run("wait 0.5"))
 			o = OrderManager.Instance.orders.FirstOrDefault(x => x.activated);

@@ -6,12 +6,15 @@ using static HostFixture;
 // opens it and points the arrow there; trashing points the arrow back at the order.
 public class TutoTests
 {
+	// Day 0 from Home: the guided cupcake served, a Base02 put on the station for the free order.
+	const string FirstOrderServed = "wait 3;tap Play;wait 8;drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;"
+		+ "drag ShelfFrosting01 Crafting;drag CraftingCake Order#0;wait 10;drag ShelfBase02 Crafting;";
+
 	[Fact]
 	public void WrongServeOpensTheTrash_TrashingPointsBack()
 	{
 		HostSession s = Start();
-		s.Play("wait 3;tap Play;wait 8;drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag ShelfFrosting01 Crafting;"
-			+ "drag CraftingCake Order#0;wait 10;drag ShelfBase02 Crafting;drag CraftingCake Trash");
+		s.Play(FirstOrderServed + "drag CraftingCake Trash");
 		Assert.Equal(1, CraftingCake.Instance.length);
 		Transform arrow = TutoManager.Instance.arrow.transform;
 		s.Play("drag CraftingCake Order#1");
@@ -26,9 +29,8 @@ public class TutoTests
 	public void ServedOrderIsNoLongerPointedBackTo()
 	{
 		HostSession s = Start();
-		s.Play("wait 3;tap Play;wait 8;drag ShelfBase02 Crafting;drag ShelfCake01 Crafting;drag ShelfFrosting01 Crafting;"
-			+ "drag CraftingCake Order#0;wait 10;drag ShelfBase02 Crafting;drag CraftingCake Order#1;"
-			+ "drag ShelfCake01 Crafting;drag CraftingCake Order#1;wait 10;drag ShelfBase02 Crafting;drag CraftingCake Trash");
+		s.Play(FirstOrderServed + "drag CraftingCake Order#1;drag ShelfCake01 Crafting;drag CraftingCake Order#1;"
+			+ "wait 10;drag ShelfBase02 Crafting;drag CraftingCake Trash");
 		Assert.True(CraftingCake.Instance.isEmpty());
 		Assert.Equal(HostSession.Find("Vitrine#0").transform.position, TutoManager.Instance.arrow.transform.position);
 	}
