@@ -26,10 +26,6 @@ public class EndGameUI : GameStage {
 		}
 		
 		base.Awake();
-		
-		if(!hideOnAwake) {
-			show(true);
-		}
 	}
 	
 	protected override void Update () {

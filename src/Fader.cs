@@ -16,6 +16,7 @@ public class Fader : MonoBehaviour {
 	private float _f = 0; // 0 = transparent, 1 = opaque
 	
 	private float _time;
+	private float _duration;
 	private float _from;
 	private float _delay;
 	
@@ -61,9 +62,9 @@ public class Fader : MonoBehaviour {
 		
 		_time -= (timeScaleReactive)? Time.deltaTime : Time.unscaledDeltaTime;
 		
-		// Progress is 1 - remaining/duration. Example: fadeIn with duration 1 and 0.25s left gives
-		// progress 0.75, so _f is 0.75.
-		_f = Mathf.Lerp(_from, _to, 1 - Mathf.Clamp01(_time / duration));
+		// Progress is 1 - remaining/duration of this fade. Example: fadeIn with duration 1 and 0.25s
+		// left gives progress 0.75, so _f is 0.75.
+		_f = Mathf.Lerp(_from, _to, 1 - Mathf.Clamp01(_time / _duration));
 		
 		applyFade(_f);
 		
@@ -131,6 +132,7 @@ public class Fader : MonoBehaviour {
 		_from = Mathf.Clamp01(from);
 		_to = Mathf.Clamp01(to);
 		_time = duration;
+		_duration = duration;
 		_delay = delay;
 		_running = true;
 	}

@@ -406,8 +406,7 @@ public class GoodJobUI : GameStage
 		tipsTween.playForward();
 		totalTween.playForward();
 		
-		// Banks one more gameGain; gameMoney and gameTips are doubled but gameGain itself is left
-		// as is.
+		// Banks one more gameGain; doubling gameMoney and gameTips doubles gameGain, their sum.
 		PrefManager.Instance.totalMoney += GameManager.gameGain;
 		GameManager.gameMoney *= 2;
 		GameManager.gameTips *= 2;

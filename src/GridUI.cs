@@ -56,7 +56,7 @@ public class GridUI : MeshRendererUI
                 var uvs = _parent._filter.mesh.uv;
                 int index = _id * 4;
 
-                return new Vector4(uvs[index + 2].x, uvs[index + 2].y, uvs[index + 1].x, uvs[index + 1].y);
+                return new Vector4(uvs[index].x, uvs[index].y, uvs[index + 3].x, uvs[index + 3].y);
             }
 
             // Writes the corners as (x,y), (z,y), (x,w), (z,w), so x and z span u while y and w
@@ -235,6 +235,8 @@ public class GridUI : MeshRendererUI
         
 		// Cell and resizeGrid index this mesh at (row * _cols + col) * 4, so the vertex order from
 		// getGrid must match.
+		// The mesh of an earlier build is freed before it is replaced.
+		if (_filter.sharedMesh != null) DestroyImmediate(_filter.sharedMesh);
 		_filter.mesh = PrimitivesUI.getGrid( _width, _height, _cols, _rows );
         _cells.Clear();
 
@@ -260,14 +262,13 @@ public class GridUI : MeshRendererUI
 
         for ( int i = 0; i < _cols; i ++ )
         {
-            // Positions step by _cellWidth and _cellHeight from the centred origin, while each
-            // quad spans _width/_cols by _height/_rows. Example: _width 256 with _cellWidth 32
-            // gives cx -128, -96 and so on.
-            cx = (_cellWidth * i) - (_width / 2);
+            // Positions step by the quad size _width/_cols from the centred origin, so the cells
+            // fill the new size. Example: _width 256 with 8 columns gives cx -128, -96 and so on.
+            cx = (defaultCellWidth * i) - (_width / 2);
 
             for ( int j = 0; j < _rows; j ++ )
             {
-                cy = (_cellHeight * j) - (_height / 2);
+                cy = (defaultCellHeight * j) - (_height / 2);
 
                 // Per-cell vertex order is bottom-left, bottom-right, top-left, top-right, and z
                 // is kept from the mesh.

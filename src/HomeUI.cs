@@ -66,18 +66,12 @@ public class HomeUI : GameStage
 		}
 
 		if( !GameManager.isAmazon() ) {
-			// Any sign-in result refreshes the social icon and popup.
-			CollectionEventManager.eventGameServices_onSignInSucceeded += () => {
-				refreshSocial();
-			};
+			// Any sign-in result refreshes the social icon and popup, until OnDestroy.
+			CollectionEventManager.eventGameServices_onSignInSucceeded += refreshSocial;
 			
-			CollectionEventManager.eventGameServices_onSignInCanceled += () => {
-				refreshSocial();
-			};
+			CollectionEventManager.eventGameServices_onSignInCanceled += refreshSocial;
 			
-			CollectionEventManager.eventGameServices_onSignInFailed += () => {
-				refreshSocial();
-			};
+			CollectionEventManager.eventGameServices_onSignInFailed += refreshSocial;
 		}
         
         
@@ -93,6 +87,14 @@ public class HomeUI : GameStage
 
 	}
     
+    
+	private void OnDestroy()
+	{
+		// The events are static: a reload of the scene would otherwise keep calling this copy.
+		CollectionEventManager.eventGameServices_onSignInSucceeded -= refreshSocial;
+		CollectionEventManager.eventGameServices_onSignInCanceled -= refreshSocial;
+		CollectionEventManager.eventGameServices_onSignInFailed -= refreshSocial;
+	}
     
 	void Start()
 	{
@@ -252,7 +254,6 @@ public class HomeUI : GameStage
 
 			case MenuButton2D.Types.Facebook:
 				PluginScript.Instance.track("home/facebook");
-				SoundManager.Instance.PlaySound(SoundManager.Instance.menuButton);
 				SoundManager.Instance.PlaySound(SoundManager.Instance.menuButton, () => {
 					PluginScript.Instance.showFacebook("FACEBOOK_PAGE_ID");
 				});

@@ -230,7 +230,7 @@ public class ItemsManager : MonoBehaviour
             // Reads saved levels, not the in-memory itemsLevel. Locked items are skipped.
             int level = PrefManager.Instance.itemsLevel[i];
             int rank = (int)Item.getRank(i);
-            if (level >= 0 && level < 3 && money >= itemBuyPrice[rank, level])
+            if (level >= 0 && level < 4 && money >= itemBuyPrice[rank, level])
             {
                 return true;
             }

@@ -48,9 +48,9 @@ public class MeshRendererUI : TransformUI
         }
 
         // Runs the serialized values through the setters so that the material and renderer match
-        // the inspector.
-        color = _color;
+        // the inspector. Alpha goes first, so that color keeps the configured alpha.
         alpha = _alpha;
+        color = _color;
         sortingLayer = _sortingLayer;
         sortingOrder = _sortingOrder;
 	}

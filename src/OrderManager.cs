@@ -174,8 +174,8 @@ public class OrderManager : MonoBehaviour
 		float satisfaction = orders[id].smiley.satisfaction;
 		lastOrderSmiley = orders[id].smiley.smiley;
 
-		// bonus or malus satisfaction
-		if (satisfaction >= GameManager.Instance.satisfactionMiddle)
+		// bonus or malus satisfaction: the smiley maps satisfactionMiddle to 0.5
+		if (satisfaction >= 0.5f)
 		{
 			// mini -> maxi = normaliser entre 0 et 1
 			satisfaction = (satisfaction - 0.5f) * 2;

@@ -5,21 +5,21 @@ using UnityEngine.UI;
 public class RawImage2D : RectTransform2D
 {
     /// <summary>
-    /// The sprite and color properties both go through this field, which is set once in Awake.
+    /// The texture and color properties both go through this field, which is set once in Awake.
     /// </summary>
-    protected Image _image;
+    protected RawImage _image;
 
 	protected override void Awake()
 	{
         base.Awake();
 
-        _image = GetComponent<Image>();
+        _image = GetComponent<RawImage>();
 	}
 
-	public Sprite sprite
+	public Texture texture
 	{
-        get { return _image.sprite; }
-        set { _image.sprite = value; }
+        get { return _image.texture; }
+        set { _image.texture = value; }
 	}
 
 	public Color color

@@ -102,7 +102,6 @@ public class ShopUI : GameStage {
                 moneyPopup.hide();
             }
         } else if (!arrow.visible) {
-            PluginScript.Instance.track("shop/back");
             returnToPreviousStage();
         }
     }

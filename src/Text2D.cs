@@ -96,19 +96,19 @@ public class Text2D : RectTransform2D
 	}
 
 	/// <summary>
-	/// Height also switches on the horizontal overflow mode. In Overflow it is the text's preferred
+	/// Height switches on the vertical overflow mode. In Overflow it is the text's preferred
 	/// height.
 	/// </summary>
 	public override float height
 	{
 		get
 		{
-            switch (_text.horizontalOverflow)
+            switch (_text.verticalOverflow)
             {
-                case HorizontalWrapMode.Overflow:
+                case VerticalWrapMode.Overflow:
                     return _text.preferredHeight;
 
-                case HorizontalWrapMode.Wrap:
+                case VerticalWrapMode.Truncate:
                 default:
                     {
                         return base.height;

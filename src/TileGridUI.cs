@@ -25,8 +25,9 @@ public class TileGridUI : TransformUI
     private void Awake () {
         createGrid ();
 
-        color = _color;
+        // Alpha first: it writes the configured alpha into _color, which color then applies.
         alpha = _alpha;
+        color = _color;
         sortingLayer = _sortingLayer;
         sortingOrder = _sortingOrder;
     }

@@ -70,7 +70,7 @@ public class TransformUI : MonoBehaviour
 
     public float rotation
     {
-        get { return transform.localRotation.z; }
+        get { return transform.localEulerAngles.z; }
         // Replaces the whole local rotation with a Z rotation in degrees, which drops any X or Y
         // rotation.
         set { transform.localEulerAngles = new Vector3(0, 0, value); }

@@ -255,8 +255,16 @@ public class TweenControllerUI : MonoBehaviour
     /// </summary>
     public void setToStart()
     {
-        foreach (TweenUI tween in _tweens)
-            tween.setToStart();
+        if (automaticController)
+        {
+            foreach (TweenUI tween in _tweens)
+                tween.setToStart();
+        }
+        else
+        {
+            for (int i = 0; i < animations.Length; i++)
+                setToStart(i);
+        }
     }
 
     /// <summary>
@@ -283,8 +291,16 @@ public class TweenControllerUI : MonoBehaviour
     /// </summary>
     public void setToEnd()
     {
-        foreach (TweenUI tween in _tweens)
-            tween.setToEnd();
+        if (automaticController)
+        {
+            foreach (TweenUI tween in _tweens)
+                tween.setToEnd();
+        }
+        else
+        {
+            for (int i = 0; i < animations.Length; i++)
+                setToEnd(i);
+        }
     }
 
     /// <summary>
@@ -312,10 +328,21 @@ public class TweenControllerUI : MonoBehaviour
 
     public bool isRunning()
     {
-        foreach (TweenUI tween in _tweens)
+        if (automaticController)
         {
-            if (tween.isRunning())
-                return true;
+            foreach (TweenUI tween in _tweens)
+            {
+                if (tween.isRunning())
+                    return true;
+            }
+        }
+        else
+        {
+            for (int i = 0; i < animations.Length; i++)
+            {
+                if (isRunning(i))
+                    return true;
+            }
         }
 
         return false;

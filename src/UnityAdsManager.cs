@@ -31,6 +31,11 @@ public class UnityAdsManager : MonoBehaviour {
 		{
 			_instance = this;
 		}
+		else if(_instance != this)
+		{
+			// Only the first instance is kept across loads.
+			DestroyImmediate(this.gameObject);
+		}
 	}
 	
 	public void Start() {

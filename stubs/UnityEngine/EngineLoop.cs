@@ -127,7 +127,8 @@ namespace UnityEngine
 				c.go.components.Remove(c); Kill(c);
 				return;
 			}
-			var g = (GameObject)o;
+			var g = o as GameObject;
+			if (g == null) { o.destroyed = true; return; }
 			g.transform.parentT?.children.Remove(g.transform);
 			Kill(g);
 		}

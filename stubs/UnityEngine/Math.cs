@@ -54,6 +54,16 @@ namespace UnityEngine
 			Quaternion Axis(float d, int i) { float h = d * (float)Math.PI / 360, s = (float)Math.Sin(h); return new Quaternion(i == 0 ? s : 0, i == 1 ? s : 0, i == 2 ? s : 0, (float)Math.Cos(h)); }
 			return Axis(e.y, 1) * Axis(e.x, 0) * Axis(e.z, 2);
 		}
+		// The angles Euler takes back, each in 0..360.
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				float Deg(double r) { return (float)((r * 180 / Math.PI + 360) % 360); }
+				return new Vector3(Deg(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))), Deg(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+					Deg(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+			}
+		}
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{

@@ -3,6 +3,7 @@ namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperRight, MiddleLeft, MiddleRight, LowerLeft, LowerRight }
 	public enum HorizontalWrapMode { Wrap, Overflow }
+	public enum VerticalWrapMode { Truncate, Overflow }
 	public sealed class CanvasGroup : Behaviour { public float alpha { get; set; } = 1; }
 }
 
@@ -26,13 +27,14 @@ namespace UnityEngine.UI
 		public Sprite sprite { get; set; }
 		public float fillAmount { get; set; } = 1;
 	}
-	public class RawImage : Graphic { }
+	public class RawImage : Graphic { public Texture texture { get; set; } }
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
 		public TextAnchor alignment { get; set; }
 		public int fontSize { get; set; } = 14;
 		public HorizontalWrapMode horizontalOverflow { get; set; }
+		public VerticalWrapMode verticalOverflow { get; set; }
 		public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
 		public float preferredHeight { get { return ((text ?? "").Split('\n').Length) * fontSize * 1.15f; } }
 	}
