@@ -77,6 +77,13 @@ public class MenusJobTests
 		s.Play("tap Close;wait 1");
 		Assert.False(home.socialPopup.visible);
 		Assert.True(Active("Play"));
+
+		// Signed out, the scene loaded again, signed in there: the first home hears nothing of it.
+		s.Play("tap Social;wait 1;tap Connect;tap Close;wait 1");
+		EngineLoop.LoadScene("Menus");
+		s.Play("wait 3;tap Social;wait 1;tap Connect");
+		Assert.Same(HomeUI.Instance.socialSprites[0], HomeUI.Instance.socialIcon.sprite);
+		Assert.Same(home.socialSprites[1], home.socialIcon.sprite);
 	}
 
 	[Fact]

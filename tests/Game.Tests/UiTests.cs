@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The tween rules the callback chains rest on, the level selector and its reset, the new-item screen (issue 4).
+// The tween rules the callback chains rest on, the level selector and its reset, the new-item screen (issue 4),
+// the UI components of issue 16.
 public class UiTests {
 
 	static void Run(int frames) { for(int i = 0; i < frames; i++) EngineLoop.Frame(1 / 30f); }
@@ -86,6 +87,67 @@ public class UiTests {
 		Run(10);
 		Assert.Equal(stopped, t.value);
 		Assert.Equal(1, finishes);
+	}
+
+	// A manual controller sets and reports each of its groups; a fader runs for the duration it is given.
+	[Fact]
+	public void ManualControllerActsOnEveryGroup_FaderRunsForTheGivenDuration() {
+		Fresh();
+		TweenFloat a = Tween(() => { }), b = Tween(() => { });
+		GameObject go = new GameObject("c");
+		go.SetActive(false);
+		TweenControllerUI c = go.AddComponent<TweenControllerUI>();
+		c.automaticController = false;
+		c.animations = new[] { new TweenGroup { name = "a", tweens = new TweenUI[] { a } }, new TweenGroup { name = "b", tweens = new TweenUI[] { b } } };
+		go.SetActive(true);
+		c.setToEnd();
+		Assert.Equal(1f, b.value);
+		c.setToStart();
+		Assert.Equal(0f, a.value);
+		c.playForward("b");
+		Assert.True(c.isRunning());
+		Run(10);
+		Assert.False(c.isRunning());
+
+		GameObject f = new GameObject("fader");
+		f.SetActive(false);
+		f.AddComponent<TextureUI>();
+		Fader fader = f.AddComponent<Fader>();
+		f.SetActive(true);
+		fader.fade(0, 1, 2);
+		Run(30);
+		Assert.InRange(fader.factor, 0.45f, 0.55f);
+	}
+
+	// What a component is given it gives back, and a resized grid fills its new size.
+	[Fact]
+	public void ComponentsGiveBackWhatTheyAreGiven_AResizedGridFillsItsSize() {
+		Fresh();
+		TransformUI t = new GameObject("t").AddComponent<TransformUI>();
+		t.rotation = 90;
+		Assert.Equal(90f, t.rotation, 3);
+
+		RawImage2D raw = new GameObject("raw").AddComponent<RawImage2D>();
+		raw.color = Color.black;
+		Assert.Equal(0f, raw.GetComponent<UnityEngine.UI.RawImage>().color.r);
+
+		GameObject go = new GameObject("tiles");
+		go.SetActive(false);
+		TileGridUI tiles = go.AddComponent<TileGridUI>();
+		TextureUI texture = go.AddComponent<TextureUI>();
+		tiles._alpha = texture._alpha = 0.5f;
+		go.SetActive(true);
+		Assert.Equal(0.5f, tiles.color.a);
+		Assert.Equal(0.5f, texture.color.a);
+
+		GridUI grid = new GameObject("grid").AddComponent<GridUI>();
+		grid.cell[5].uvRect = new Vector4(0.1f, 0.2f, 0.3f, 0.4f);
+		Vector4 uv = grid.cell[5].uvRect;
+		Assert.Equal(new[] { 0.1f, 0.2f, 0.3f, 0.4f }, new[] { uv.x, uv.y, uv.z, uv.w });
+		grid.size = new Vector2(512, 256);
+		Vector3[] v = grid.GetComponent<MeshFilter>().sharedMesh.vertices;
+		// The last cell's top-right corner, at the grid's top-right.
+		Assert.Equal(new[] { 256f, 128f }, new[] { v[v.Length - 1].x, v[v.Length - 1].y });
 	}
 
 	[Fact]
