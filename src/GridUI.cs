@@ -233,10 +233,10 @@ public class GridUI : MeshRendererUI
     {
         _length = (_cols * _rows);
         
-		// Cell and resizeGrid index this mesh at (row * _cols + col) * 4, so the vertex order from
-		// getGrid must match.
 		// The mesh of an earlier build is freed before it is replaced.
 		if (_filter.sharedMesh != null) DestroyImmediate(_filter.sharedMesh);
+		// Cell and resizeGrid index this mesh at (row * _cols + col) * 4, so the vertex order from
+		// getGrid must match.
 		_filter.mesh = PrimitivesUI.getGrid( _width, _height, _cols, _rows );
         _cells.Clear();
 
